@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class FadeScript : MonoBehaviour
+{
+	private float alpha;
+
+	public Texture blackTexture;
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	private void OnGUI()
+	{
+		float num = Mathf.Clamp01(Time.deltaTime);
+		alpha -= num;
+		GUI.color = new Color(0f, 0f, 0f, alpha);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), blackTexture);
+	}
+}

@@ -1,0 +1,196 @@
+using System.IO;
+using UnityEngine;
+
+public class Sprite2DBGImageScript : MonoBehaviour
+{
+	private static string file_name = string.Empty;
+
+	private static string old_name = string.Empty;
+
+	public static Sprite2DBGImageScript instanse;
+
+	public SpriteRenderer sr_bg;
+
+	public static Texture2D t2d;
+
+	private Texture2D bgblack;
+
+	private bool blsw;
+
+	private bool oldFscreen;
+
+	public static int chenge_bg_prosses;
+
+	private static string url;
+
+	private float winaspx;
+
+	private float winaspy;
+
+	private void Awake()
+	{
+		Camera.main.orthographicSize = 360f;
+		instanse = this;
+		oldFscreen = Screen.fullScreen;
+		if (Screen.fullScreen)
+		{
+			if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
+			{
+				float num = (float)(1280 * Screen.currentResolution.height);
+				float num2 = num / (float)Screen.currentResolution.width;
+				winaspy = (num2 - 720f) / 2f;
+			}
+			else
+			{
+				float num3 = (float)(720 * Screen.currentResolution.width);
+				float num4 = num3 / (float)Screen.currentResolution.height;
+				winaspx = (num4 - 1280f) / 2f;
+			}
+		}
+	}
+
+	private void Start()
+	{
+		file_name = "black";
+		old_name = string.Empty;
+		ChengeBGStart();
+		bgblack = new Texture2D(0, 0);
+		bgblack = LoadTexture2D("bgimage", "black");
+	}
+
+	private void Update()
+	{
+		if (chenge_bg_prosses != 0)
+		{
+			if (chenge_bg_prosses == 1)
+			{
+				if (SingletonMonoBehaviour<FadeCamera>.Instance.fading)
+				{
+					if (Input.GetMouseButtonDown(0) || Input.anyKeyDown)
+					{
+						blsw = true;
+					}
+				}
+				else if (!SingletonMonoBehaviour<FadeCamera>.Instance.fading)
+				{
+					chenge_bg_prosses = 2;
+					QChengeBGStart();
+					FadeSwitch.IsFadeIn = !FadeSwitch.IsFadeIn;
+					blsw = false;
+					CreateMessageWindowGUIScript.instanse.BKout();
+				}
+			}
+			else if (chenge_bg_prosses == 2)
+			{
+				if (!SingletonMonoBehaviour<FadeCamera>.Instance.fading)
+				{
+					chenge_bg_prosses = 0;
+					CreateMessageWindowGUIScript.instanse.ChengeActive(true);
+				}
+			}
+		}
+		ChackFullScreen();
+	}
+
+	private void ChackFullScreen()
+	{
+		if (oldFscreen != Screen.fullScreen)
+		{
+			oldFscreen = Screen.fullScreen;
+			if (Screen.fullScreen)
+			{
+				if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
+				{
+					float num = (float)(Screen.width * Screen.currentResolution.height);
+					float num2 = num / (float)Screen.currentResolution.width;
+					Screen.SetResolution(1280, 720, false);
+					Screen.SetResolution(1280, (int)num2, true);
+					winaspy = (num2 - 720f) / 2f;
+				}
+				else
+				{
+					float num3 = (float)(Screen.height * Screen.currentResolution.width);
+					float num4 = num3 / (float)Screen.currentResolution.height;
+					Screen.SetResolution(1280, 720, false);
+					Screen.SetResolution((int)num4, 720, true);
+					winaspx = (num4 - 1280f) / 2f;
+				}
+			}
+			else
+			{
+				Screen.SetResolution(1280, 720, false);
+				winaspx = 0f;
+				winaspy = 0f;
+			}
+		}
+	}
+
+	public void ChangeBG(string fn)
+	{
+		CreateMessageWindowGUIScript.instanse.BKon();
+		Resources.UnloadUnusedAssets();
+		chenge_bg_prosses = 1;
+		file_name = fn;
+		CreateMessageWindowGUIScript.instanse.ChengeActive(false);
+		FadeSwitch.IsFadeIn = !FadeSwitch.IsFadeIn;
+	}
+
+	private void ChengeBGStart()
+	{
+		t2d = new Texture2D(0, 0);
+		t2d = LoadTexture2D("bgimage", file_name);
+	}
+
+	public void QChengeBGStart()
+	{
+		if (old_name != file_name)
+		{
+			old_name = file_name;
+			t2d = new Texture2D(0, 0);
+			t2d = LoadTexture2D("bgimage", file_name);
+		}
+	}
+
+	private void OnGUI()
+	{
+		GUI.depth = 4;
+		GUI.DrawTexture(new Rect(winaspx, winaspy, t2d.width, t2d.height), t2d);
+		if (blsw)
+		{
+			GUI.DrawTexture(new Rect(winaspx, winaspy, bgblack.width, bgblack.height), bgblack);
+		}
+	}
+
+	private static byte[] LoadBytesDec(string path)
+	{
+		FileStream input = new FileStream(path, FileMode.Open);
+		BinaryReader binaryReader = new BinaryReader(input);
+		byte[] array = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
+		binaryReader.Close();
+		array[0] = (byte)(array[0] - 100);
+		return array;
+	}
+
+	private static byte[] LoadBytes(string path)
+	{
+		FileStream input = new FileStream(path, FileMode.Open);
+		BinaryReader binaryReader = new BinaryReader(input);
+		byte[] result = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
+		binaryReader.Close();
+		return result;
+	}
+
+	private static Texture2D LoadTexture2D(string folder_name, string file_name)
+	{
+		Texture2D texture2D = new Texture2D(0, 0);
+		url = Application.dataPath + "/../GameMaterial/" + folder_name + "/" + file_name + ".png";
+		if (File.Exists(url))
+		{
+			texture2D.LoadImage(LoadBytes(url));
+			return texture2D;
+		}
+		url = Application.dataPath + "/../GameMaterial/" + folder_name + "/" + file_name + ".psm";
+		texture2D.LoadImage(LoadBytesDec(url));
+		return texture2D;
+	}
+}
