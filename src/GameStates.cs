@@ -1,0 +1,3 @@
+// MyClass.gameStates の型. 中身はどこからも使われていない.
+public class GameStates {
+}
