@@ -105,6 +105,7 @@ public class SceneModeScript : MonoBehaviour {
 		t2d[25]=LoadTexture2D("bgimage","black");
 		
 		SetPos();
+		LoadSceneData();
 		
 		style=new GUIStyle();
 		style.fontSize=32;
@@ -495,6 +496,22 @@ public class SceneModeScript : MonoBehaviour {
 	}
 	
 	public void InfoReset(){
+	}
+	
+	private static void LoadSceneData(){
+		FileInfo fi = new FileInfo(Application.dataPath + "/../GameMaterial/SaveData/DidScene");
+		try {
+			using (StreamReader sr = new StreamReader(fi.OpenRead(), System.Text.Encoding.UTF8)){
+				char[] splitChar = {'\r','\n' };
+				figtexts = sr.ReadToEnd().Split(splitChar, System.StringSplitOptions.RemoveEmptyEntries);
+			}
+		}catch(FileNotFoundException){
+			Debug.Log("ファイルが見つかりません。");
+		}
+		AllDidNum = figtexts.Length;
+		for(int i=0;i < AllDidNum;i++){
+			Scenesamnesw[i]=int.Parse(figtexts[i]);
+		}
 	}
 	
 	// バイト配列に画像を格納
