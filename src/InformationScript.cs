@@ -190,7 +190,7 @@ public class InformationScript : MonoBehaviour {
 			}else if(DaialogType == "DoLoad"){//ロードする場合いいえNO
 				LoadScript.instanse.InfoReset();
 			}else if(DaialogType == "BackScene"){//場面戻るの場合いいえNO
-				SceneModeScript.instanse.InfoReset();
+				ConfigScript.instanse.InfoReset();
 			}
 		}
 		t2d[1] = FileLoad.LoadTexture2D("sysimage", "dia_yes");
