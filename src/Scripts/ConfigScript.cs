@@ -645,8 +645,6 @@ public class ConfigScript : MonoBehaviour {
 				ButtonChack = 8;
 				ResetButton();
 				BGMvol = 0f;
-				pos[23].x = 771;
-				pos[23].y = 369;
 				CreateSoundScript.instanse.ChackBGMVol(BGMvol);
 			}
 			BGMvol = GUI.HorizontalSlider(new Rect(pos[23].x,pos[23].y,234,20),BGMvol,0.000f,1.0f,Buttonstyle,Buttonstyle);
@@ -656,8 +654,6 @@ public class ConfigScript : MonoBehaviour {
 				ButtonChack = 9;
 				ResetButton();
 				SEvol = 0f;
-				pos[26].x = 771;
-				pos[26].y = 467;
 				CreateSeScript.instanse.ChackSEVol(SEvol);
 			}
 			if(GUI.Button(new Rect(pos[25].x,pos[25].y,t2d[25].width,t2d[25].height),new GUIContent(t2d[25],"25"),Buttonstyle))
@@ -673,8 +669,6 @@ public class ConfigScript : MonoBehaviour {
 				ButtonChack = 10;
 				ResetButton();
 				CVvol = 0f;
-				pos[29].x = 771;
-				pos[29].y = 565;
 			}
 			if(GUI.Button(new Rect(pos[28].x,pos[28].y,t2d[28].width,t2d[28].height),new GUIContent(t2d[28],"28"),Buttonstyle))
 			if(Input.GetMouseButtonUp(0)){
