@@ -230,6 +230,14 @@ public class Player
 				Add<EndingScript>("EndingScript");
 				break;
 			// The components in no scene of the game's flow start alone.
+			case "EndingScriptasd":
+				// With what the First scene keeps (the music it plays, the settings it reads from the SaveData First writes).
+				Add<QSaveQLoadScript>("QSaveQLoadScript").gameObject.AddComponent<Dontdestroy>();
+				Sound<CreateSoundScript>();
+				Sound<CreateSeScript>();
+				Sound<CreateVoiceScript>();
+				Add<EndingScriptasd>(scene);
+				break;
 			case "CreateFrontImageScript":
 				Add<CreateFrontImageScript>(scene).gameObject.tag = "chara0";
 				break;
