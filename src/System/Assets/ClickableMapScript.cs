@@ -73,7 +73,6 @@ public class ClickableMapScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		nowpos = Input.mousePosition;
-		nowpos.y = Screen.height - nowpos.y;
 		ChackPixel ();
 	}
 
