@@ -78,7 +78,9 @@ public class Player
 				break;
 			case "down":
 			case "up":
-				Engine.Key(KeyName(w[1]), w[0] == "down");
+				// Mouse0 and Mouse1 (as Unity names them) hold the mouse buttons, for a drag.
+				if (w[1].StartsWith("Mouse")) Engine.Mouse(int.Parse(w[1].Substring(5)), w[0] == "down", mouse.x, mouse.y);
+				else Engine.Key(KeyName(w[1]), w[0] == "down");
 				Frames(1);
 				break;
 			case "click":

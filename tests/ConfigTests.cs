@@ -49,11 +49,9 @@ public class ConfigTests
 		{
 			Assert.Contains("audio sound/bgm01 volume 0.70", ToConfig(game));
 			// drag the BGM knob from the middle to a quarter
-			Engine.Mouse(0, true, 873, 527);
-			Assert.Contains("audio sound/bgm01 volume 0.50", game.Type("wait 0.1"));
+			Assert.Contains("audio sound/bgm01 volume 0.50", game.Type("move 873 527", "down Mouse0", "wait 0.1"));
 			Assert.Contains("audio sound/bgm01 volume 0.25", game.Type("move 815 527", "wait 0.1"));
-			Engine.Mouse(0, false, 815, 527);
-			Assert.Contains("audio SE/sys_yes", game.Type("wait 0.1", "click 1030 590", "wait 0.1"));
+			Assert.Contains("audio SE/sys_yes", game.Type("up Mouse0", "wait 0.1", "click 1030 590", "wait 0.1"));
 			Assert.Contains("audio voice/testvoice000 volume 1.00", game.Type("click 1030 653", "wait 0.1"));
 			string screen = game.Type("click 873 653", "click 738 595", "wait 0.1");
 			Assert.Contains("slider \"0.50\" (756, 643, 234, 20)", screen);
@@ -111,11 +109,10 @@ public class ConfigTests
 		using (Game game = new Game())
 		{
 			game.ToTitleMenu();
-			// a replay starts as SceneModeScript starts it
-			PlayerPrefs.SetString("jumptarget", "*Scene01");
-			PlayerPrefs.SetString("from", "SceneMode");
-			Application.LoadLevel("GameMain");
-			Assert.Contains("button configimage/btn_scene_00 (752, 20,", game.Type("wait 8", "key C", "wait 5.5"));
+			// the gallery's Scene mode, then the first scene's replay
+			game.Type("key DownArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key Return", "wait 1");
+			game.Type("key DownArrow", "key DownArrow", "key Return", "wait 3", "click 600 200");
+			Assert.Contains("button configimage/btn_scene_00 (752, 20,", game.Type("wait 13", "key C", "wait 5.5"));
 			Assert.Contains("draw sysimage/dialog4", game.Type("click 820 40", "wait 0.5"));
 			game.Type("click 700 380", "wait 1.5");
 			Assert.Contains("button configimage/btn_fc_11 (902, 444,", game.Type("click 950 460", "wait 0.1"));
