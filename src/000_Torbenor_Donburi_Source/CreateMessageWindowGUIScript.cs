@@ -167,7 +167,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
         }
 
         String Dir = String.Empty;
-        Dir = Application.dataPath + "/../GameMaterial/SaveData/savedata99d";
+        Dir = Application.dataPath + "/../GameMaterial/SaveData/savedata00d";
         if (!File.Exists(Dir)) {
             Qloadsw = false;
         }
