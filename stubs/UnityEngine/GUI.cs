@@ -121,8 +121,11 @@ namespace UnityEngine
 			return value;
 		}
 
+		// The scroll position stays within the content: 0 to the part of viewRect that does not fit in position.
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
+			scrollPosition.x = System.Math.Clamp(scrollPosition.x, 0f, System.Math.Max(0f, viewRect.width - position.width));
+			scrollPosition.y = System.Math.Clamp(scrollPosition.y, 0f, System.Math.Max(0f, viewRect.height - position.height));
 			offsets.Push(new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y));
 			return scrollPosition;
 		}
