@@ -145,6 +145,7 @@ public class Player
 			s.Append(" " + d.rect);
 			if (!string.IsNullOrEmpty(d.tooltip)) s.Append(" tip " + d.tooltip);
 			if (d.color != Color.white) s.Append(" color " + d.color);
+			if (d.textColor != Color.white) s.Append(" text " + d.textColor);
 			s.AppendLine();
 		}
 		foreach (AudioSource a in Engine.Components<AudioSource>())

@@ -34,7 +34,7 @@ namespace UnityEngine
 		public string kind, texture, text, tooltip;
 		public Rect rect;
 		public int depth;
-		public Color color;
+		public Color color, textColor = Color.white;
 	}
 
 	public static class GUI
@@ -80,6 +80,13 @@ namespace UnityEngine
 			Engine.draws.Add(d);
 		}
 
+		// The colour a styled text is written in, for the listing.
+		static void TextColor(GUIStyle style)
+		{
+			Draw d = Engine.draws[Engine.draws.Count - 1];
+			if (style != null && !string.IsNullOrEmpty(d.text)) d.textColor = style.normal.textColor;
+		}
+
 		static void Tip(Rect r, string tip)
 		{
 			if (!string.IsNullOrEmpty(tip) && Hover(r)) tooltip = tip;
@@ -93,12 +100,13 @@ namespace UnityEngine
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
 			Record("button", position, content.image, content.text, content.tooltip);
+			TextColor(style);
 			Tip(position, content.tooltip);
 			return Input.buttonUp[0] && Hover(position);
 		}
 
 		public static void Label(Rect position, string text) { Record("label", position, null, text, null); }
-		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, null, text, null); }
+		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, null, text, null); TextColor(style); }
 		public static void Label(Rect position, Texture2D image, GUIStyle style) { Record("label", position, image, null, null); }
 
 		public static void Label(Rect position, GUIContent content, GUIStyle style)
