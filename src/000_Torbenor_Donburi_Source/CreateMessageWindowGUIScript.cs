@@ -108,7 +108,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
             didflg[cnt] = 0;
         }
 
-        for (int cnt = 0; cnt < 20; cnt++) {
+        for (int cnt = 0; cnt < jumpstg.Length; cnt++) {
             jumpstg[cnt] = String.Empty;
         }
 
