@@ -1,7 +1,9 @@
 // Test helper: the player started in-process on a fresh copy of GameMaterial in a temp folder.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,7 +18,25 @@ public class Game : IDisposable
 		string from = AppContext.BaseDirectory;
 		while (!Directory.Exists(Path.Combine(from, "GameMaterial"))) from = Path.GetDirectoryName(from);
 		Copy(Path.Combine(from, "GameMaterial"), Path.Combine(Dir, "GameMaterial"));
+		FreshStatics();
 		Player = new Player(Dir, scene, TextWriter.Null);
+	}
+
+	// Each game is a new start of the program: the scripts' static fields take the values they had at the first.
+	static Dictionary<FieldInfo, object> first;
+
+	static void FreshStatics()
+	{
+		if (first == null)
+		{
+			first = new Dictionary<FieldInfo, object>();
+			foreach (Type t in typeof(FirstScript).Assembly.GetTypes())
+				if (!t.ContainsGenericParameters)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly) first[f] = f.GetValue(null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> f in first)
+			f.Key.SetValue(null, f.Value is Array ? ((Array)f.Value).Clone() : f.Value);
 	}
 
 	static void Copy(string from, string to)

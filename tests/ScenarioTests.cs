@@ -11,9 +11,6 @@ public class ScenarioTests
 	// The title, then Start; before runs at the title menu (to leave SaveData as an earlier play would).
 	static Game Begin(Action<Game> before = null)
 	{
-		// A new run of the game is a new process: these statics start afresh (an earlier test may leave GameMain mid-fade).
-		FadeSwitch.IsFadeIn = true;
-		Sprite2DBGImageScript.chenge_bg_prosses = 0;
 		Game game = new Game();
 		game.ToTitleMenu();
 		if (before != null) before(game);
