@@ -167,6 +167,15 @@ public class Player
 		return go.AddComponent<T>();
 	}
 
+	// What the First scene keeps through every scene: the settings, and the music, sound effect and voice players.
+	static void Kept()
+	{
+		Add<QSaveQLoadScript>("QSaveQLoadScript").gameObject.AddComponent<Dontdestroy>();
+		Sound<CreateSoundScript>();
+		Sound<CreateSeScript>();
+		Sound<CreateVoiceScript>();
+	}
+
 	// The scene table: the objects of each scene, with their components, tags and inspector fields, in the order
 	// their Awake and Start must run.
 	static void Build(string scene)
@@ -178,10 +187,7 @@ public class Player
 		{
 			case "First":
 				Add<FirstScript>("FirstScript");
-				Add<QSaveQLoadScript>("QSaveQLoadScript").gameObject.AddComponent<Dontdestroy>();
-				Sound<CreateSoundScript>();
-				Sound<CreateSeScript>();
-				Sound<CreateVoiceScript>();
+				Kept();
 				break;
 			case "GameTitle":
 				Add<TitleScript>("TitleScript");
@@ -235,10 +241,7 @@ public class Player
 			// The components in no scene of the game's flow start alone.
 			case "EndingScriptasd":
 				// With what the First scene keeps (the music it plays, the settings it reads from the SaveData First writes).
-				Add<QSaveQLoadScript>("QSaveQLoadScript").gameObject.AddComponent<Dontdestroy>();
-				Sound<CreateSoundScript>();
-				Sound<CreateSeScript>();
-				Sound<CreateVoiceScript>();
+				Kept();
 				Add<EndingScriptasd>(scene);
 				break;
 			case "CreateFrontImageScript":

@@ -9,29 +9,23 @@ using Xunit;
 // The components in no scene of the game's flow, each started alone; the full-screen switch on every screen; the public helpers.
 public class ComponentTests
 {
-	static string Type(Player player, params string[] commands)
-	{
-		foreach (string c in commands) player.Command(c);
-		return player.Listing();
-	}
-
 	[Fact]
 	public void EndingScriptasdShowsED00ThenED00aThenFadesItsMusicOutToTheTitle()
 	{
 		using (Game game = new Game())
 		{
-			Player player = new Player(game.Dir, "EndingScriptasd", TextWriter.Null);
-			string first = Type(player, "wait 1.2");
+			game.Restart("EndingScriptasd");
+			string first = game.Type("wait 1.2");
 			Assert.Contains("label endingdata/ED00 (0, 0, 1280, 720)", first);
 			Assert.Contains("audio sound/bgm03 volume 0.70", first);
-			Assert.Contains("label endingdata/ED00_a (0, 0, 1280, 720)", Type(player, "key Return", "wait 1.5"));
-			string fading = Type(player, "key Return", "wait 0.8");
+			Assert.Contains("label endingdata/ED00_a (0, 0, 1280, 720)", game.Type("key Return", "wait 1.5"));
+			string fading = game.Type("key Return", "wait 0.8");
 			Assert.Contains("draw fade", fading);
 			Assert.InRange(float.Parse(Game.Line(fading, "audio sound/bgm03").Split(' ')[3]), 0.05f, 0.6f);
-			string title = Type(player, "wait 2.5");
+			string title = game.Type("wait 2.5");
 			Assert.StartsWith("scene GameTitle", title);
 			Assert.DoesNotContain("bgm03", title);
-			Assert.Equal(0, player.Exceptions);
+			Assert.Equal(0, game.Player.Exceptions);
 		}
 	}
 

@@ -5,32 +5,24 @@ using Xunit;
 
 public class GalleryTests
 {
-	static string T(Player p, params string[] commands)
-	{
-		foreach (string c in commands) p.Command(c);
-		return p.Listing();
-	}
-
 	// From the start to the title menu, the hidden Gallery item, then item 1 CG, 2 Scene or 3 Sound.
-	static string Gallery(Player p, int item)
+	static string Gallery(Game game, int item)
 	{
-		T(p, "wait 0.5");
-		for (int i = 0; i < 10; i++) T(p, "key Return");
-		T(p, "wait 3.5");
-		return FromTitle(p, item);
+		game.ToTitleMenu();
+		return FromTitle(game, item);
 	}
 
-	static string FromTitle(Player p, int item)
+	static string FromTitle(Game game, int item)
 	{
-		T(p, "key DownArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key Return", "wait 1");
-		for (int i = 0; i < item; i++) T(p, "key DownArrow");
-		return T(p, "key Return", "wait 3");
+		game.Type("key DownArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key Return", "wait 1");
+		for (int i = 0; i < item; i++) game.Type("key DownArrow");
+		return game.Type("key Return", "wait 3");
 	}
 
 	// Return until the level is reached (or n presses).
-	static void ReturnsUntil(Player p, string level, int n)
+	static void ReturnsUntil(Game game, string level, int n)
 	{
-		for (int i = 0; i < n && Engine.level != level; i++) T(p, "key Return", "wait 0.2");
+		for (int i = 0; i < n && Engine.level != level; i++) game.Type("key Return", "wait 0.2");
 		Assert.Equal(level, Engine.level);
 	}
 
@@ -46,7 +38,7 @@ public class GalleryTests
 		{
 			game.Type("wait 0.2");
 			WriteSave(game, "DidCG", "ev01\nev02\n");
-			string grid = Gallery(game.Player, 1);
+			string grid = Gallery(game, 1);
 			Assert.StartsWith("scene CGMode", grid);
 			Assert.Contains("button Thumbnail/CG_s_01h (147, 157, 160, 90) tip 5", grid);
 			Assert.Contains("button recallimage/hide (507, 157, 160, 90) tip 7", grid);
@@ -68,7 +60,7 @@ public class GalleryTests
 		{
 			game.Type("wait 0.2");
 			WriteSave(game, "DidCG", "ev03\nbg01\n");
-			string grid = Gallery(game.Player, 1);
+			string grid = Gallery(game, 1);
 			Assert.Contains("label \"33\"", grid);
 			Assert.Contains("button Thumbnail/CG_s_02h (327, 157, 160, 90) tip 6", grid);
 			string hidden = game.Type("click 580 200", "wait 0.7");
@@ -89,19 +81,19 @@ public class GalleryTests
 			for (int i = 0; i < 40 && game.SaveLines("DidScene")[0] != "1"; i++) game.Type("key Return", "wait 0.2");
 			Assert.Equal(new[] { "1" }.Concat(Enumerable.Repeat("0", 19)), game.SaveLines("DidScene"));
 
-			Player again = new Player(game.Dir, "First", TextWriter.Null);
-			string list = Gallery(again, 2);
+			game.Restart();
+			string list = Gallery(game, 2);
 			Assert.Contains("button recallimage/scene_t_01 (146, 156, 988, 130) tip 5", list);
 			Assert.Contains("audio sound/bg_slo", list);
-			Assert.Contains("audio SE/sys_yes", T(again, "move 600 200", "wait 0.1", "click 600 200", "wait 0.1"));
-			string main = T(again, "wait 5.5");
+			Assert.Contains("audio SE/sys_yes", game.Type("move 600 200", "wait 0.1", "click 600 200", "wait 0.1"));
+			string main = game.Type("wait 5.5");
 			Assert.StartsWith("scene GameMain", main);
 			Assert.Contains("label \"放課後", main);
 			Assert.Contains("draw sysimage/Sys_saveN", main);
 			Assert.Contains("draw sysimage/Sys_loadN", main);
-			ReturnsUntil(again, "SceneMode", 40);
-			Assert.Contains("button recallimage/scene_t_02", T(again, "wait 2.5"));
-			Assert.Equal(0, again.Exceptions);
+			ReturnsUntil(game, "SceneMode", 40);
+			Assert.Contains("button recallimage/scene_t_02", game.Type("wait 2.5"));
+			Assert.Equal(0, game.Player.Exceptions);
 		}
 	}
 
@@ -110,10 +102,10 @@ public class GalleryTests
 	{
 		using (Game game = new Game())
 		{
-			Gallery(game.Player, 2);
+			Gallery(game, 2);
 			Assert.DoesNotContain("SE/sys_yes", game.Type("move 600 350", "wait 0.1", "click 600 350", "wait 0.1"));
 			Assert.Contains("draw bgimage/ev01", game.Type("wait 3"));
-			ReturnsUntil(game.Player, "SceneMode", 40);
+			ReturnsUntil(game, "SceneMode", 40);
 			Assert.Equal(Enumerable.Repeat("0", 20), game.SaveLines("DidScene"));
 		}
 	}
@@ -123,7 +115,7 @@ public class GalleryTests
 	{
 		using (Game game = new Game())
 		{
-			string page = Gallery(game.Player, 3);
+			string page = Gallery(game, 3);
 			Assert.StartsWith("scene SoundMode", page);
 			Assert.Contains("button recallimage/Sound_05 (463, 489, 354, 60) tip 10", page);
 			string two = game.Type("click 600 300", "wait 0.1");
@@ -143,20 +135,19 @@ public class GalleryTests
 	{
 		using (Game game = new Game())
 		{
-			Player p = game.Player;
-			Gallery(p, 1);
-			T(p, "click 900 30", "wait 3");
+			Gallery(game, 1);
+			game.Type("click 900 30", "wait 3");
 			Assert.Equal("SceneMode", Engine.level);
-			T(p, "click 1190 30", "wait 3");
-			Assert.Contains("button titleimage/title_start", p.Listing());
-			FromTitle(p, 3);
-			T(p, "click 760 30", "wait 3");
+			game.Type("click 1190 30", "wait 3");
+			Assert.Contains("button titleimage/title_start", game.Player.Listing());
+			FromTitle(game, 3);
+			game.Type("click 760 30", "wait 3");
 			Assert.Equal("CGMode", Engine.level);
-			T(p, "click 1050 30", "wait 3");
+			game.Type("click 1050 30", "wait 3");
 			Assert.Equal("SoundMode", Engine.level);
-			T(p, "key Escape", "wait 3");
+			game.Type("key Escape", "wait 3");
 			Assert.Equal("GameTitle", Engine.level);
-			Assert.Equal(0, p.Exceptions);
+			Assert.Equal(0, game.Player.Exceptions);
 		}
 	}
 
@@ -173,7 +164,7 @@ public class GalleryTests
 			game.Type("click 400 225", "wait 0.5");
 			for (int i = 0; i < 45; i++) game.Type("key Return", "wait 0.2");
 			game.Type("click 400 " + choice, "wait 0.5");
-			ReturnsUntil(game.Player, "EndingScene", 40);
+			ReturnsUntil(game, "EndingScene", 40);
 			Assert.Contains("label endingdata/tend (0, 0, 1280, 720)", game.Type("wait 1.2"));
 			Assert.Contains("label endingdata/end (0, 0, 1280, 720)", game.Type("key Return", "wait 2"));
 			Assert.Equal("EndingScene", Engine.level);

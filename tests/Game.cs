@@ -11,13 +11,19 @@ using Xunit;
 public class Game : IDisposable
 {
 	public readonly string Dir = Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));
-	public readonly Player Player;
+	public Player Player { get; private set; }
 
 	public Game(string scene = "First")
 	{
 		string from = AppContext.BaseDirectory;
 		while (!Directory.Exists(Path.Combine(from, "GameMaterial"))) from = Path.GetDirectoryName(from);
 		Copy(Path.Combine(from, "GameMaterial"), Path.Combine(Dir, "GameMaterial"));
+		Restart(scene);
+	}
+
+	// The program started again on the same folder (what the earlier run saved is still there).
+	public void Restart(string scene = "First")
+	{
 		FreshStatics();
 		Player = new Player(Dir, scene, TextWriter.Null);
 	}

@@ -189,16 +189,14 @@ public class SystemFunctionTests
 			ToStory(game);
 			game.Type("key C", "wait 2");
 			string resume = game.SaveData("savedata99d");
-			Player again = new Player(game.Dir, "First", TextWriter.Null);
-			again.Command("wait 0.5");
-			for (int i = 0; i < 10; i++) again.Command("key Return");
-			foreach (string c in new[] { "wait 3.5", "click 200 440", "wait 6", "key F2", "wait 0.5", "click 1080 636", "wait 2" }) again.Command(c);
-			string screen = again.Listing();
+			game.Restart();
+			game.ToTitleMenu();
+			string screen = game.Type("click 200 440", "wait 6", "key F2", "wait 0.5", "click 1080 636", "wait 2");
 			Assert.Equal("GameMain", UnityEngine.Engine.level);
 			Assert.Contains("draw sysimage/mes_window", screen);
 			Assert.DoesNotContain("draw fade", screen);
 			Assert.Equal(resume, game.SaveData("savedata99d"));
-			Assert.Equal(0, again.Exceptions);
+			Assert.Equal(0, game.Player.Exceptions);
 		}
 	}
 

@@ -30,7 +30,8 @@ public class TitleTests
 			game.Type("wait 0.2");
 			string path = Path.Combine(game.Dir, "GameMaterial", "SaveData", "SystemData");
 			File.WriteAllText(path, "False\nTrue\n4\n1\nTrue\nFalse\nTrue\n0.2\n0.5\n0.5\n");
-			new Player(game.Dir, "First", TextWriter.Null).Command("wait 0.2");
+			game.Restart();
+			game.Type("wait 0.2");
 			Assert.Equal("4", File.ReadAllLines(path)[2]);
 		}
 	}

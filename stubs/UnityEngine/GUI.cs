@@ -68,7 +68,7 @@ namespace UnityEngine
 
 		static bool Hover(Rect r) { return Place(r).Contains(Input.mouse); }
 
-		internal static void Record(string kind, Rect r, Texture image, string text, string tip)
+		internal static void Record(string kind, Rect r, Texture image, string text, string tip, GUIStyle style = null)
 		{
 			Draw d = new Draw();
 			d.kind = kind;
@@ -77,14 +77,8 @@ namespace UnityEngine
 			d.text = text;
 			d.tooltip = tip;
 			d.color = color;
+			if (style != null && !string.IsNullOrEmpty(text)) d.textColor = style.normal.textColor;
 			Engine.draws.Add(d);
-		}
-
-		// The colour a styled text is written in, for the listing.
-		static void TextColor(GUIStyle style)
-		{
-			Draw d = Engine.draws[Engine.draws.Count - 1];
-			if (style != null && !string.IsNullOrEmpty(d.text)) d.textColor = style.normal.textColor;
 		}
 
 		static void Tip(Rect r, string tip)
@@ -99,19 +93,18 @@ namespace UnityEngine
 		// True in the frame where the left button comes up inside it.
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
-			Record("button", position, content.image, content.text, content.tooltip);
-			TextColor(style);
+			Record("button", position, content.image, content.text, content.tooltip, style);
 			Tip(position, content.tooltip);
 			return Input.buttonUp[0] && Hover(position);
 		}
 
 		public static void Label(Rect position, string text) { Record("label", position, null, text, null); }
-		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, null, text, null); TextColor(style); }
+		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, null, text, null, style); }
 		public static void Label(Rect position, Texture2D image, GUIStyle style) { Record("label", position, image, null, null); }
 
 		public static void Label(Rect position, GUIContent content, GUIStyle style)
 		{
-			Record("label", position, content.image, content.text, content.tooltip);
+			Record("label", position, content.image, content.text, content.tooltip, style);
 			Tip(position, content.tooltip);
 		}
 
