@@ -104,6 +104,21 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void TheHiddenGalleryItemOpensTheGalleryMenuWithItsCursor()
+	{
+		using (Game game = new Game())
+		{
+			game.ToTitleMenu();
+			string menu = game.Type("key DownArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key Return", "wait 1");
+			Assert.Contains("button titleimage/title_cg (136, 359, 240, 50)", menu);
+			Assert.Contains("button titleimage/title_back (136, 548, 240, 50)", menu);
+			Assert.Contains("draw system/red (135, 421, 242, 52)", game.Type("key DownArrow", "key DownArrow"));
+			game.Type("move 200 500", "wait 0.1", "click 200 500", "wait 3");
+			Assert.Equal("SoundMode", UnityEngine.Engine.level);
+		}
+	}
+
+	[Fact]
 	public void QuitDialogNoGoesBackAndYesQuits()
 	{
 		using (Game game = new Game())

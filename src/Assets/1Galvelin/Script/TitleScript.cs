@@ -73,6 +73,10 @@ public class TitleScript : MonoBehaviour{
 		t2d[2] = LoadTexture2D ("titleimage", "title_load");
 		t2d[3] = LoadTexture2D ("titleimage", "title_config");
 		t2d[5] = LoadTexture2D ("titleimage", "title_exit");
+		t2d[7] = LoadTexture2D ("titleimage", "title_cg");
+		t2d[8] = LoadTexture2D ("titleimage", "title_scene");
+		t2d[9] = LoadTexture2D ("titleimage", "title_sound");
+		t2d[10] = LoadTexture2D ("titleimage", "title_back");
 		t2d[11] = LoadTexture2D ("titleimage", "titlepage1");
 		t2d[12] = LoadTexture2D ("titleimage", "titlepage2");
 
@@ -827,8 +831,9 @@ public class TitleScript : MonoBehaviour{
 	void OnGUI () {
 		GUI.DrawTexture(new Rect(winaspx,winaspy,t2d[0].width ,t2d[0].height),t2d[0]);
 
+		int cn = (titletype == 5 || titletype == 11) ? CursorNum + 5 : CursorNum;
 		if(0 < CursorNum && CursorNum < 10){
-			GUI.DrawTexture(new Rect(pos[CursorNum].x-1,pos[CursorNum].y-1,t2d[CursorNum].width + 2,t2d[CursorNum].height + 2),cc2d);
+			GUI.DrawTexture(new Rect(pos[cn].x-1,pos[cn].y-1,t2d[cn].width + 2,t2d[cn].height + 2),cc2d);
 		}
 
 		if(titletype == 3){
