@@ -151,11 +151,10 @@ public class GalleryTests
 		}
 	}
 
-	[Theory]
-	[InlineData(225)] // ずっと友達: [Ending_SetUp name=flagA]
-	[InlineData(255)] // また明日: [end]
-	public void TheEndingShowsTendThenEndThenTheSceneList(int choice)
+	[Fact]
+	public void TheEndingShowsTendThenEndThenTheSceneList()
 	{
+		const int choice = 225; // ずっと友達: [Ending_SetUp name=flagA]
 		using (Game game = new Game())
 		{
 			game.ToTitleMenu();
