@@ -235,6 +235,26 @@ public class ScenarioTests
 	}
 
 	[Fact]
+	public void AChoiceReachedWithReturnAfterAKeyboardPickWaitsForItsPick()
+	{
+		using (Game game = Begin())
+		{
+			First(game);
+			Next(game, 10);
+			game.Type("key DownArrow", "wait 0.1", "key Return", "wait 0.2", "key Return", "wait 0.2");
+			Next(game, 4);
+			game.Type("click 600 600", "wait 1.1", "click 600 600", "wait 5.5", "key Return", "wait 0.2");
+			Next(game, 7);
+			string window = game.Type("wait 1");
+			Assert.Contains("draw sysimage/choice_window", window);
+			Assert.Contains("label \"光は少し迷ってから、口を開いた。\"", window);
+			string jumped = game.Type("key DownArrow", "wait 0.1", "key DownArrow", "wait 0.1", "key Return", "wait 4.5", "key Return", "wait 0.2");
+			Assert.StartsWith("label \"ふたりは手を振って", Message(jumped));
+			Assert.Equal(0, game.Player.Exceptions);
+		}
+	}
+
+	[Fact]
 	public void MinusEqualsFailsTheIfAndAnEarlierEndingsFlagShowsItsLines()
 	{
 		using (Game game = Begin(g => Save(g, "CLF", "flagA\n")))

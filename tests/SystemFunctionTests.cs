@@ -67,6 +67,37 @@ public class SystemFunctionTests
 	}
 
 	[Fact]
+	public void SkipAcrossABackgroundChangeEndsOnTheNewBackground()
+	{
+		using (Game game = new Game())
+		{
+			ToStory(game, true);
+			game.Type("key Return", "wait 0.2", "key K", "wait 8", "click 700 220", "wait 0.5");
+			string choice = game.Type("key K", "wait 10");
+			Assert.Contains("draw bgimage/ev01 (0, 0, 1280, 720)", choice);
+			Assert.Contains("button \"何も言わずに走り去る\"", choice);
+			Assert.DoesNotContain("bgimage/black", choice);
+			Assert.DoesNotContain("draw fade", choice);
+			string after = game.Type("click 700 280", "wait 5", "key Return", "wait 0.3");
+			Assert.Contains("draw bgimage/bg02 (0, 0, 1280, 720)", after);
+			Assert.DoesNotContain("bgimage/black", after);
+			Assert.Equal(0, game.Player.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void SkipBeforeAnyPageTurnShowsTheText()
+	{
+		using (Game game = new Game())
+		{
+			ToStory(game, true);
+			Assert.Equal("label \"ふたりは顔を見合わせた。どうしよう？\" (250, 545, 780, 150)", Text(game.Type("key K", "wait 8")));
+			Assert.DoesNotContain("RGBA(0.00, 0.00, 0.00, 0.00)", Text(game.Type("click 700 220", "wait 0.5", "key Return", "wait 0.2")));
+			Assert.Equal(0, game.Player.Exceptions);
+		}
+	}
+
+	[Fact]
 	public void SpaceHidesAndShowsTheMessageWindow()
 	{
 		using (Game game = new Game())

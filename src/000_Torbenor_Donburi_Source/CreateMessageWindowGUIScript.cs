@@ -60,7 +60,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
     private float oneshottime = 0.0f;
     private int oneshotpoint = 0;
     private int CursorNum = 0;
-    private Color didcolor;
+    private Color didcolor = Color.white;
     private string text;
     private int text_num;
     private String GameFrom;
@@ -453,6 +453,10 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                     text_num = LoadScenarioScript.GetShowTextLength();
                     m_textPos = LoadScenarioScript.GetShowTextLength();
                     LoadScenarioScript.ShowTextNumPlus();
+                    if (Sprite2DBGImageScript.chenge_bg_prosses == 1) {
+                        FadeSwitch.IsFadeIn = !FadeSwitch.IsFadeIn;
+                        BKout();
+                    }
                     Sprite2DBGImageScript.chenge_bg_prosses = 0;
                     Sprite2DBGImageScript.instanse.QChengeBGStart();
                 }
@@ -1408,6 +1412,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
         show_next_text = true;
         clickbutton = true;
         wait_select = true;
+        CursorNum = 0;
         style[0].normal.textColor = didcolor;
         jumpstg = arrey;
     }
