@@ -248,6 +248,7 @@ public class ScenarioTests
 			string window = game.Type("wait 1");
 			Assert.Contains("draw sysimage/choice_window", window);
 			Assert.Contains("label \"光は少し迷ってから、口を開いた。\"", window);
+			Assert.DoesNotContain(Lit, window);
 			string jumped = game.Type("key DownArrow", "wait 0.1", "key DownArrow", "wait 0.1", "key Return", "wait 4.5", "key Return", "wait 0.2");
 			Assert.StartsWith("label \"ふたりは手を振って", Message(jumped));
 			Assert.Equal(0, game.Player.Exceptions);

@@ -1413,6 +1413,9 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
         clickbutton = true;
         wait_select = true;
         CursorNum = 0;
+        for (int cnt = 0; cnt < 10; cnt++) {
+            selectstyle[cnt].normal.textColor = Color.white;
+        }
         style[0].normal.textColor = didcolor;
         jumpstg = arrey;
     }
