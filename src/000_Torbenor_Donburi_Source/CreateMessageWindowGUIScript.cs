@@ -1412,10 +1412,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
         show_next_text = true;
         clickbutton = true;
         wait_select = true;
-        CursorNum = 0;
-        for (int cnt = 0; cnt < 10; cnt++) {
-            selectstyle[cnt].normal.textColor = Color.white;
-        }
+        OCR();
         style[0].normal.textColor = didcolor;
         jumpstg = arrey;
     }
