@@ -13,7 +13,7 @@ public class CreateScrollViewGUIScript : MonoBehaviour {
 	private bool firstupkey;
 	
 	private byte[] LoadBytes(string path) {
-        System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open);
+        System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
         System.IO.BinaryReader bin = new System.IO.BinaryReader(fs);
         byte[] result = bin.ReadBytes((int)bin.BaseStream.Length);
         bin.Close();

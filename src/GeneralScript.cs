@@ -13,7 +13,7 @@ public class GeneralScript : MonoBehaviour {
 
 	}			
 	public byte[] LoadBytes(string path) {
-        FileStream fs = new FileStream(path, FileMode.Open);
+        FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
         BinaryReader bin = new BinaryReader(fs);
         byte[] result = bin.ReadBytes((int)bin.BaseStream.Length);
         bin.Close();

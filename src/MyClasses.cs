@@ -15,7 +15,7 @@ namespace MyClasses
 		  	get{ return name_win_pos; }
 		}
 		private byte[] LoadBytes(string path) {
-	        FileStream fs = new FileStream(path, FileMode.Open);
+	        FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
 	        BinaryReader bin = new BinaryReader(fs);
 	        byte[] result = bin.ReadBytes((int)bin.BaseStream.Length);
 	        bin.Close();

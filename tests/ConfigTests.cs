@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -109,7 +110,8 @@ public class ConfigTests
 		using (Game game = new Game())
 		{
 			game.ToTitleMenu();
-			// the gallery's Scene mode, then the first scene's replay
+			File.WriteAllText(Path.Combine(game.Dir, "GameMaterial", "SaveData", "DidScene"), "1\n" + string.Concat(Enumerable.Repeat("0\n", 19)));
+			// the gallery's Scene mode, then the first scene's replay (a scene seen in play)
 			game.Type("key DownArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key Return", "wait 1");
 			game.Type("key DownArrow", "key DownArrow", "key Return", "wait 3", "click 600 200");
 			Assert.Contains("button configimage/btn_scene_00 (752, 20,", game.Type("wait 13", "key C", "wait 5.5"));
@@ -125,7 +127,7 @@ public class ConfigTests
 	[Theory]
 	[InlineData(false, "GameTitle")]
 	[InlineData(true, "GameMain")]
-	public void EscapeLeavesWithoutWritingSystemData(bool fromGame, string scene)
+	public void EscapeLeavesAndKeepsTheChangedSettings(bool fromGame, string scene)
 	{
 		using (Game game = new Game())
 		{
@@ -133,7 +135,7 @@ public class ConfigTests
 			else ToConfig(game);
 			game.Type("click 990 290", "key Escape", "wait 3");
 			Assert.Equal(scene, Engine.level);
-			Assert.Equal("2", game.SaveLines("SystemData")[2]);
+			Assert.Equal("4", game.SaveLines("SystemData")[2]);
 		}
 	}
 

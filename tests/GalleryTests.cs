@@ -98,15 +98,14 @@ public class GalleryTests
 	}
 
 	[Fact]
-	public void AnUnseenSceneReplaysWithoutYesAndTheReplayIsNotRecorded()
+	public void AnUnseenSceneIsNotReplayed()
 	{
 		using (Game game = new Game())
 		{
 			Gallery(game, 2);
 			Assert.DoesNotContain("SE/sys_yes", game.Type("move 600 350", "wait 0.1", "click 600 350", "wait 0.1"));
-			Assert.Contains("draw bgimage/ev01", game.Type("wait 3"));
-			ReturnsUntil(game, "SceneMode", 40);
-			Assert.Equal(Enumerable.Repeat("0", 20), game.SaveLines("DidScene"));
+			Assert.StartsWith("scene SceneMode", game.Type("wait 3"));
+			Assert.Equal(0, game.Player.Exceptions);
 		}
 	}
 

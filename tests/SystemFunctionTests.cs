@@ -213,6 +213,22 @@ public class SystemFunctionTests
 	}
 
 	[Fact]
+	public void ALineWithSpacesComesBackWholeInTheTextAndTheBacklog()
+	{
+		const string Spaced = "Hello Mio, wait = go home.";
+		using (Game game = new Game())
+		{
+			File.WriteAllText(Path.Combine(game.Dir, "GameMaterial", "data.txt"), ";spaces\n[BG storage=bg01]\n[OnMes]\nはじめ。\n" + Spaced + "\nおわり。\n");
+			ToStory(game);
+			Assert.Contains(Spaced, Text(game.Type("key Return", "wait 3")));
+			game.Type("key C", "wait 2", "click 1112 42");
+			Assert.Contains("label \"" + Spaced + "\"", Text(game.Type("wait 7")));
+			Assert.Contains("label \"" + Spaced + "\"", game.Type("key H", "wait 0.2"));
+			Assert.Equal(0, game.Player.Exceptions);
+		}
+	}
+
+	[Fact]
 	public void QuickLoadIsNotOfferedBeforeAQuickSave()
 	{
 		using (Game game = new Game())

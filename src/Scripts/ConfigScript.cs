@@ -229,12 +229,12 @@ public class ConfigScript : MonoBehaviour {
 				FadeInOutScript.StartAlphaFade(Color.black, false, 2.0f, 0f);
 				lebelname = "GameMain";
 				typenum = 10;
-				ass = 1;
+				ass = 0;
 			}else{
 				FadeInOutScript.StartAlphaFade(Color.black, false, 2.0f, 0f);
 				lebelname = "GameTitle";
 				typenum = 10;
-				ass = 1;
+				ass = 0;
 			}
 		}
 		ChackFullScWin();
@@ -669,6 +669,7 @@ public class ConfigScript : MonoBehaviour {
 				ButtonChack = 10;
 				ResetButton();
 				CVvol = 0f;
+				CreateVoiceScript.instanse.ChackVoiceVol(CVvol);
 			}
 			if(GUI.Button(new Rect(pos[28].x,pos[28].y,t2d[28].width,t2d[28].height),new GUIContent(t2d[28],"28"),Buttonstyle))
 			if(Input.GetMouseButtonUp(0)){
@@ -986,7 +987,7 @@ public class ConfigScript : MonoBehaviour {
 		t2d[0] = LoadTexture2D("bgimage",file_name);
 	}
 	private byte[] LoadBytes( string path ){
-		FileStream files = new FileStream( path, FileMode.Open );
+		FileStream files = new FileStream( path, FileMode.Open, FileAccess.Read );
 		BinaryReader bin = new BinaryReader( files );
 		byte[] values = bin.ReadBytes( ( int )bin.BaseStream.Length );
 		bin.Close();

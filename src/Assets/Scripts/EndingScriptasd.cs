@@ -345,7 +345,7 @@ public class EndingScriptasd : MonoBehaviour {
 	 * C#のファイルロード用メソッド
 	 */
 	private byte[] LoadBytes(string path){      
-		FileStream fs = new FileStream(path,FileMode.Open);
+		FileStream fs = new FileStream(path,FileMode.Open, FileAccess.Read);
 		BinaryReader br = new BinaryReader(fs);
 		byte[] bytes = br.ReadBytes((int)br.BaseStream.Length);
 		br.Close();

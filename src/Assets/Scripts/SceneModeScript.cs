@@ -372,7 +372,7 @@ public class SceneModeScript : MonoBehaviour {
 			
 			for(int i=5; i < 8; i++ ){
 				if(GUI.Button(new Rect(pos[i].x,pos[i].y,t2d[i].width,t2d[i].height),new GUIContent(t2d[i],string.Empty+i),Buttonstyle)){
-					if(UnityEngine.Input.GetMouseButtonUp( 0 )){
+					if(UnityEngine.Input.GetMouseButtonUp( 0 ) && Scenesamnesw[i-5]==1){
 						typenum=11; // call mode
 						callScene=i-4;
 					if(Scenesamnesw[callScene-1]==1){
@@ -516,7 +516,7 @@ public class SceneModeScript : MonoBehaviour {
 	
 	// バイト配列に画像を格納
 	private static byte[] LoadBytes(string path){
-		FileStream fs = new FileStream ( path, FileMode.Open );
+		FileStream fs = new FileStream ( path, FileMode.Open, FileAccess.Read );
 		BinaryReader bs = new BinaryReader ( fs );
 		byte[] bytes = bs.ReadBytes ( (int)bs.BaseStream.Length );
 		bs.Close ();

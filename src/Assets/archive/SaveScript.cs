@@ -1396,7 +1396,7 @@ public class SaveScript : MonoBehaviour
     }
     private byte[] LoadBytes(string path)
     {
-        var fileData = new FileStream(path, FileMode.Open);
+        var fileData = new FileStream(path, FileMode.Open, FileAccess.Read);
         var reader = new BinaryReader(fileData);
         var binData = reader.ReadBytes((int)reader.BaseStream.Length);
         reader.Close();

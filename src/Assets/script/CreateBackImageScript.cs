@@ -29,7 +29,7 @@ public class CreateBackImageScript : MonoBehaviour {
 	}
 	
 	private static byte[] LoadBytesDec(string path){
-	    FileStream fs = new FileStream(path, FileMode.Open);
+	    FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
 	    BinaryReader bin = new BinaryReader(fs);
 	    byte[] bytes = bin.ReadBytes((int)bin.BaseStream.Length);
 	    bin.Close();
@@ -40,7 +40,7 @@ public class CreateBackImageScript : MonoBehaviour {
 	}
 	
 	private byte[] LoadBytes(string path){
-	    FileStream fs = new FileStream(path, FileMode.Open);
+	    FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
 	    BinaryReader bin = new BinaryReader(fs);
 	    byte[] bytes = bin.ReadBytes((int)bin.BaseStream.Length);
 	    bin.Close();

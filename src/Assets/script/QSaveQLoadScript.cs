@@ -173,6 +173,7 @@ public class QSaveQLoadScript : MonoBehaviour {
 	
 	public void Qsavewrite(){
 		ChackSaveInit();
+		ChackGameFlg();
 		StreamWriter sw;
 		sw = new StreamWriter(Application.dataPath + "/../GameMaterial/SaveData/savedata00d" ,false, Encoding.UTF8);
 		text_num = LoadScenarioScript.ReturnTextNum();
@@ -188,6 +189,10 @@ public class QSaveQLoadScript : MonoBehaviour {
 		sw.WriteLine("se "+sename);
 		sw.WriteLine("voice "+voicename);
 		sw.WriteLine("name "+charaname);
+		sw.WriteLine("nowtext "+nowtext);
+		for(int i=0; i < 20; i++){
+			sw.WriteLine("flag"+i.ToString("00")+" "+VariableName[i]+" "+VariableNum[i]);
+		}
 		sw.Flush ();
 		sw.Close ();
 	}
@@ -427,10 +432,10 @@ public class QSaveQLoadScript : MonoBehaviour {
 		}
 		
 		splittexts = texts[12].Split(new char[] {' ', '='}, System.StringSplitOptions.RemoveEmptyEntries);
-		nowtext = splittexts[1];
+		nowtext = texts[12].Replace("nowtext ", string.Empty);
 		if(texts[12].Equals("nowtext empty")){
 		}else{
-			CreateMessageWindowGUIScript.instanse.LoadScenario(splittexts[1]);
+			CreateMessageWindowGUIScript.instanse.LoadScenario(nowtext);
 		}
 		}
 		//最後変数をロードします
@@ -661,10 +666,10 @@ public class QSaveQLoadScript : MonoBehaviour {
 					blst[i] = "empty";
 					blsv[i] = "empty";
 				}
-				splittexts = backlogtext[i].Split(new char[] {' ', '='},System.StringSplitOptions.RemoveEmptyEntries);
+				splittexts = backlogtext[i].Split(new char[] {' '}, 2);
 				bli2[i] = int.Parse(splittexts[0]);
-				blst[i] = splittexts[1];
-				blsv[i] = splittexts[2];
+				blst[i] = splittexts[1].Substring(0, splittexts[1].LastIndexOf(' '));
+				blsv[i] = splittexts[1].Substring(splittexts[1].LastIndexOf(' ') + 1);
 		}
 		LoadScenarioScript.log_num = bli1;
 		LoadScenarioScript.logs_vs = bli2;

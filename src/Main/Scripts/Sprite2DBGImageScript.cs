@@ -163,7 +163,7 @@ public class Sprite2DBGImageScript : MonoBehaviour
 
 	private static byte[] LoadBytesDec(string path)
 	{
-		FileStream input = new FileStream(path, FileMode.Open);
+		FileStream input = new FileStream(path, FileMode.Open, FileAccess.Read);
 		BinaryReader binaryReader = new BinaryReader(input);
 		byte[] array = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
 		binaryReader.Close();
@@ -173,7 +173,7 @@ public class Sprite2DBGImageScript : MonoBehaviour
 
 	private static byte[] LoadBytes(string path)
 	{
-		FileStream input = new FileStream(path, FileMode.Open);
+		FileStream input = new FileStream(path, FileMode.Open, FileAccess.Read);
 		BinaryReader binaryReader = new BinaryReader(input);
 		byte[] result = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
 		binaryReader.Close();

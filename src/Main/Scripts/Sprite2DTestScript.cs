@@ -56,7 +56,7 @@ public class Sprite2DTestScript : MonoBehaviour
 
 	private byte[] LoadBytes(string path)
 	{
-		FileStream input = new FileStream(path, FileMode.Open);
+		FileStream input = new FileStream(path, FileMode.Open, FileAccess.Read);
 		BinaryReader binaryReader = new BinaryReader(input);
 		byte[] result = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
 		binaryReader.Close();

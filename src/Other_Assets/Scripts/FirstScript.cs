@@ -79,7 +79,7 @@ public class FirstScript : MonoBehaviour
     /// <param name="path">Path.</param>
     private static byte[] LoadBytes(string path)
     {
-        FileStream fs = new FileStream(path, FileMode.Open);
+        FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
         BinaryReader bin = new BinaryReader(fs);
         byte[] result = bin.ReadBytes((int)bin.BaseStream.Length);
 

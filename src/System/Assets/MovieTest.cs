@@ -37,7 +37,7 @@ public class MovieTest : MonoBehaviour {
 	}
 
 	private byte[] LoadBytes(string path){
-		var fileStream = new FileStream(path, FileMode.Open);
+		var fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
 		var binary = new BinaryReader(fileStream);
 		var bytes = binary.ReadBytes((int)binary.BaseStream.Length);
 		binary.Close();

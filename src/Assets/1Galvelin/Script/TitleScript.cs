@@ -949,7 +949,7 @@ public class TitleScript : MonoBehaviour{
 	
 	byte[] LoadBytes (string path){
 	
-		FileStream fs = new FileStream(path, FileMode.Open);
+		FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
 		BinaryReader bin = new BinaryReader(fs);
 		byte[] bytes = bin.ReadBytes((int)bin.BaseStream.Length);
 		bin.Close();
