@@ -165,7 +165,7 @@ public class CreateScrollViewGUIScript : MonoBehaviour {
 			                	CreateVoiceScript.instanse.LoadSound(LoadScenarioScript.ShowLogv(i));
 			            	}       
 			            }else{
-			            	if (GUI.Button(new Rect((1280 - t2d[6].width)/2-t2d[5].width-20,i * margin+(t2d[6].height-t2d[5].height)/2,t2d[4].width,t2d[5].height), new GUIContent(t2d[5], i+""), loggstyle) && (Input.GetMouseButtonUp(0))) { 
+			            	if (GUI.Button(new Rect((1280 - t2d[6].width)/2-t2d[5].width-20,i * margin+(t2d[6].height-t2d[5].height)/2,t2d[5].width,t2d[5].height), new GUIContent(t2d[5], i+""), loggstyle) && (Input.GetMouseButtonUp(0))) { 
 			                	CreateVoiceScript.instanse.LoadSound(LoadScenarioScript.ShowLogv(i));
 			            	}     
 			            }
@@ -173,8 +173,8 @@ public class CreateScrollViewGUIScript : MonoBehaviour {
 				}
 			GUI.EndScrollView ();
 			if(LoadScenarioScript.ShowLogLength()>4){
-				if(margin * LoadScenarioScript.ShowLogLength()!=(0)){GUI.DrawTexture(new Rect(1280-t2d[2].width + winaspx,60f + winaspy,t2d[2].width,t2d[2].height), t2d[2]);}
-				if(margin * LoadScenarioScript.ShowLogLength()!=(scrollViewVector.y)){GUI.DrawTexture(new Rect(1280-t2d[3].width + winaspx,700-t2d[3].height + winaspy,t2d[3].width,t2d[3].height), t2d[3]);}
+				if(scrollViewVector.y!=(0)){GUI.DrawTexture(new Rect(1280-t2d[2].width + winaspx,60f + winaspy,t2d[2].width,t2d[2].height), t2d[2]);}
+				if(margin * LoadScenarioScript.ShowLogLength()-640!=(scrollViewVector.y)){GUI.DrawTexture(new Rect(1280-t2d[3].width + winaspx,700-t2d[3].height + winaspy,t2d[3].width,t2d[3].height), t2d[3]);}
 			}
 			HoverChack();
 	   }

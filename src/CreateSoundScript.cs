@@ -73,6 +73,7 @@ public class CreateSoundScript : MonoBehaviour {
 	}
 	public void StopSound(){
 		oldaudio = string.Empty;
-		if (audio.isPlaying) {audio.Stop();playsw=false;}
+		playsw=false;
+		if (audio.isPlaying) {audio.Stop();}
 	}
 }

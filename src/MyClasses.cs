@@ -29,8 +29,10 @@ namespace MyClasses
 		public Texture2D LoadWWWTexture2D(string folder_name , string file_name){
 			string aURL;
 			aURL = "file:///" + Application.dataPath + "/../GameMaterial/"+folder_name+"/"+file_name+".png";
-			WWW wwwObj = new WWW(aURL);
-	    	return wwwObj.texture;
+			using(WWW wwwObj = new WWW(aURL)){
+				while(!wwwObj.isDone){}
+	    		return wwwObj.texture;
+			}
 	    }
 	}
 }

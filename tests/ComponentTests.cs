@@ -72,15 +72,19 @@ public class ComponentTests
 	{
 		using (Game game = new Game("FadeScript"))
 		{
-			Assert.Contains("draw bgimage/black (0, 0, 1280, 720) color RGBA(0.00, 0.00, 0.00, -0.03)", game.Player.Listing());
-			Assert.Contains("draw bgimage/black (0, 0, 1280, 720) color RGBA(0.00, 0.00, 0.00, -1.03)", game.Type("wait 1"));
+			Assert.Contains("draw bgimage/black (0, 0, 1280, 720) color RGBA(0.00, 0.00, 0.00, 0.97)", game.Player.Listing());
+			Assert.Contains("draw bgimage/black (0, 0, 1280, 720) color RGBA(0.00, 0.00, 0.00, 0.00)", game.Type("wait 1"));
 			Assert.Equal(0, game.Player.Exceptions);
 		}
 		using (Game game = new Game("oggscript"))
 		{
 			Assert.DoesNotContain("draw", game.Type("wait 0.1"));
-			Assert.Contains("draw 1x1 (-10, -10, 1290, 730)", game.Type("click 100 100", "wait 1.8"));
-			Assert.DoesNotContain("draw", game.Type("wait 0.3"));
+			Assert.Contains("draw 1x1 (-10, -10, 1290, 730)", game.Type("click 100 100", "wait 0.5"));
+			Color overlay = ((Texture2D)oggscript.instanse.renderer.material.mainTexture).GetPixel(0, 0);
+			Assert.Equal(0f, overlay.r);
+			Assert.InRange(overlay.a, 0.7f, 0.85f);
+			Assert.Contains("draw 1x1", game.Type("wait 1.3"));
+			Assert.DoesNotContain("draw", game.Type("wait 0.4"));
 			Assert.Equal(0, game.Player.Exceptions);
 		}
 		using (Game game = new Game("FO"))

@@ -171,6 +171,9 @@ public class ScenarioTests
 			foreach (string line in lines) Assert.StartsWith("label \"" + line + "\"", Message(Next(game, 1)));
 			Assert.Equal(0, game.Player.Exceptions);
 		}
+		// a strict comparison
+		using (Game game = Begin(g => File.WriteAllText(Path.Combine(g.Dir, "GameMaterial", "data.txt"), ";if\n[BG storage=bg01]\n[OnMes]\n[eval exp=\"v=1\"]\n[if exp=\"v>0\"]\nvは0より大きい。\n[endif]\nおわり。\n")))
+			Assert.StartsWith("label \"vは0より大きい。\"", Message(First(game)));
 	}
 
 	[Fact]

@@ -22,13 +22,16 @@ public class oggscript : MonoBehaviour {
 			Debug.Log("click");
 		}
 		if (nowfede != 0) {
+			asd = Mathf.Clamp01(nowfede / fedetime);
+			if(!Fadeinout){ asd = 1 - asd; }
 			var asu = new Texture2D(1,1);
 			renderer.material.mainTexture = asu;
 			for(int i = 0 ; i < asu.height; i++){
 				for(int j = 0 ; j < asu.width ; j++){
-					Color a = new Color(1,1,1,asd);
+					Color a = new Color(FadeColor.r,FadeColor.g,FadeColor.b,asd);
 					asu.SetPixel(j,i,a);}
 			}
+			Destroy(t2d);
 			t2d = asu;
 			asu.Apply ();
 			if(nowfede != 0){
@@ -42,8 +45,9 @@ public class oggscript : MonoBehaviour {
 	}
 	public void StartAlphaFade(Color newScreenOverlayColor, bool isFadeIn, float fadeDuration, float fadeDelay) {
 		FadeColor = newScreenOverlayColor;
+		Fadeinout = isFadeIn;
 		fedetime = fadeDuration;
-		nowfede = fadeDuration;
+		nowfede = fadeDuration + fadeDelay;
 	}
 
 

@@ -77,8 +77,8 @@ namespace UnityEngine
 		}
 	}
 
-	// Loads a file:// URL at once.
-	public class WWW
+	// Loads a file:// URL at once: it is done as soon as it is made.
+	public class WWW : IDisposable
 	{
 		readonly string path;
 
@@ -86,6 +86,10 @@ namespace UnityEngine
 		{
 			path = url.StartsWith("file://") ? url.Substring(7) : url;
 		}
+
+		public bool isDone { get { return true; } }
+
+		public void Dispose() { }
 
 		public AudioClip audioClip { get { return AudioClip.Load(path); } }
 

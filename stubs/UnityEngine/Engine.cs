@@ -86,6 +86,7 @@ namespace UnityEngine
 			{
 				if (o is GameObject) Remove((GameObject)o);
 				else if (o is Component) { o.destroyed = true; ((Component)o).go.components.Remove((Component)o); }
+				else o.destroyed = true;
 			}
 			destroyQueue.Clear();
 			Input.down.Clear();

@@ -672,7 +672,7 @@ public class LoadScenarioScript : MonoBehaviour {
 	public static void SenarioJump(string stg)
 	{
 		int aicount = 0;
-		while(true)
+		while(aicount < texts.Length)
 		{
 			if(texts[aicount].Equals(stg))
 			{
@@ -754,8 +754,8 @@ public class LoadScenarioScript : MonoBehaviour {
 		string aichir = texts[text_num];
 		aichir = aichir.Replace("[if exp=\"",string.Empty);
 		aichir = aichir.Replace("\"]",string.Empty);
-		aichir = aichir.Replace("<",string.Empty);
-		aichir = aichir.Replace(">",string.Empty);
+		aichir = aichir.Replace("<"," ");
+		aichir = aichir.Replace(">"," ");
 		aistg = aichir.Split(sptchar, System.StringSplitOptions.RemoveEmptyEntries);//文章を条件で分割
 		bool aichg = false;
 		int aichg1 = VariableNamechack(aistg[0]);
@@ -818,8 +818,8 @@ public class LoadScenarioScript : MonoBehaviour {
 		string aichir = texts[text_num];
 		aichir = aichir.Replace("[eval exp=\"",string.Empty);
 		aichir = aichir.Replace("\"]",string.Empty);
-		aichir = aichir.Replace("+",string.Empty);
-		aichir = aichir.Replace("-",string.Empty);
+		aichir = aichir.Replace("+=","=");
+		aichir = aichir.Replace("-=","=");
 		aistg = aichir.Split(sptchar, System.StringSplitOptions.RemoveEmptyEntries);//文章を条件で分割
 		int aichg1 = VariableNamechack(aistg[0]);
 		if(texts[text_num].Contains("+="))
@@ -829,6 +829,11 @@ public class LoadScenarioScript : MonoBehaviour {
 				aint = int.Parse(aistg[1]);
 				VariableNum[aichg1] = VariableNum[aichg1] + aint;
 			}
+			else if(aichg1 != 1000)
+			{
+				VariableName[aichg1 - 100] = aistg[0];
+				VariableNum[aichg1 - 100] = int.Parse(aistg[1]);
+			}
 		}
 		else if(texts[text_num].Contains("-="))
 		{
@@ -837,6 +842,11 @@ public class LoadScenarioScript : MonoBehaviour {
 				aint = int.Parse(aistg[1]);
 				VariableNum[aichg1] = VariableNum[aichg1] - aint;
 			}	
+			else if(aichg1 != 1000)
+			{
+				VariableName[aichg1 - 100] = aistg[0];
+				VariableNum[aichg1 - 100] = -int.Parse(aistg[1]);
+			}
 		}
 		else if(texts[text_num].Contains("=") && aichg1 != 1000)
 		{

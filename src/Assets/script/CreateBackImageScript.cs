@@ -25,6 +25,7 @@ public class CreateBackImageScript : MonoBehaviour {
 	}
 	
 	public void ChangeBG(string file_name){
+		Destroy(t2d[0]);
 		t2d[0] = LoadTexture2D("bgimage",file_name);
 	}
 	

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FadeScript : MonoBehaviour
 {
-	private float alpha;
+	private float alpha = 1f;
 
 	public Texture blackTexture;
 
@@ -17,7 +17,7 @@ public class FadeScript : MonoBehaviour
 	private void OnGUI()
 	{
 		float num = Mathf.Clamp01(Time.deltaTime);
-		alpha -= num;
+		alpha = Mathf.Clamp01(alpha - num);
 		GUI.color = new Color(0f, 0f, 0f, alpha);
 		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), blackTexture);
 	}
