@@ -38,7 +38,12 @@ public class Player
 		}
 		Player player = new Player(dir, scene, Console.Out);
 		string line;
-		while (!player.stopped && (line = Console.ReadLine()) != null) player.Command(line);
+		while (!player.stopped && (line = Console.ReadLine()) != null)
+		{
+			// A command with a missing or unreadable argument, or an unknown key, is skipped.
+			try { player.Command(line); }
+			catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException || e is FormatException) { Console.WriteLine("bad command: " + line); }
+		}
 		if (!player.stopped) player.Quit();
 		return 0;
 	}
