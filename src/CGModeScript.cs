@@ -1115,16 +1115,16 @@ public class CGModeScript : MonoBehaviour {
     }
     private static byte[] LoadBytes(string path) {
         FileStream fileStream = new FileStream (path, FileMode.Open, FileAccess.Read);
-        BinaryReader msg = new BinaryReader(fileStream);
-        byte[] ret = msg.ReadBytes ((int)msg.BaseStream.Length);
-        msg.Close();
+        BinaryReader bin = new BinaryReader(fileStream);
+        byte[] ret = bin.ReadBytes ((int)bin.BaseStream.Length);
+        bin.Close();
         return ret;
     }
     private static byte[] LoadBytesDec(string path) {
         FileStream fileStream = new FileStream (path, FileMode.Open, FileAccess.Read);
-        BinaryReader msg = new BinaryReader(fileStream);
-        byte[] ret = msg.ReadBytes ((int)msg.BaseStream.Length);
-        msg.Close();
+        BinaryReader bin = new BinaryReader(fileStream);
+        byte[] ret = bin.ReadBytes ((int)bin.BaseStream.Length);
+        bin.Close();
         ret[0] -= 100;
         return ret;
     }

@@ -23,13 +23,13 @@ public class CreateDialogScript : MonoBehaviour {
 		}
 		string[] dialog = new string[choices * 2 + 1];
 		dialog[0] = dialog.Length.ToString();
-		int num = 1;
+		int index = 1;
 		for (int i = 0; i < count; i++) {
 			if (lines[i].StartsWith("[DQ")) {
 				string target = lines[i].Substring(lines[i].IndexOf("target=") + 7);
-				dialog[num] = target.Replace("]", string.Empty).Trim();
-				dialog[num + 1] = lines[i + 1];
-				num += 2;
+				dialog[index] = target.Replace("]", string.Empty).Trim();
+				dialog[index + 1] = lines[i + 1];
+				index += 2;
 			}
 		}
 		return dialog;

@@ -85,7 +85,6 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
     }
 
     private void Start() {
-        GameObject maincamera = GameObject.Find("Main Camera");
         GameFrom = PlayerPrefs.GetString("from");
         PlayerPrefs.SetString("from", "GameMain");
         if (PlayerPrefs.GetString("jumptarget") != String.Empty) {
@@ -232,21 +231,21 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
     }
 
     private void CharaNameSet() {
-        string[] gety;
-        string[] getyss;
+        string[] lines;
+        string[] parts;
         float rcolor = 0;
         float gcolor = 0;
         float bcolor = 0;
         char[] charSplit = {' ', '='};
-        gety = QSaveQLoadScript.instanse.LoadCharaName();
-        CharaName = new String[gety.Length];
-        NameColor = new Color[gety.Length];
-        for (int cnt = 0; cnt < gety.Length; cnt++) {
-            getyss = gety[cnt].Split(charSplit, StringSplitOptions.RemoveEmptyEntries);
-            CharaName[cnt] = getyss[0];
-            rcolor = float.Parse(getyss[1]);
-            gcolor = float.Parse(getyss[2]);
-            bcolor = float.Parse(getyss[3]);
+        lines = QSaveQLoadScript.instanse.LoadCharaName();
+        CharaName = new String[lines.Length];
+        NameColor = new Color[lines.Length];
+        for (int cnt = 0; cnt < lines.Length; cnt++) {
+            parts = lines[cnt].Split(charSplit, StringSplitOptions.RemoveEmptyEntries);
+            CharaName[cnt] = parts[0];
+            rcolor = float.Parse(parts[1]);
+            gcolor = float.Parse(parts[2]);
+            bcolor = float.Parse(parts[3]);
             NameColor[cnt] = new Color((rcolor / 255), (gcolor / 255), (bcolor / 255), 1.0f);
         }
     }
@@ -735,41 +734,41 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                 CursorNum = 5;
             }
         } else if (Input.GetKeyDown(KeyCode.Return)) {
-            String text = String.Empty;
+            String get = String.Empty;
             if (CursorNum == 1) {
                 clickbutton = true;
                 wait_select = false;
                 stop_scenario = false;
-                text = jumpstg[1];
-                LoadScenarioScript.SenarioJump(String.Empty + text);
+                get = jumpstg[1];
+                LoadScenarioScript.SenarioJump(get);
                 CallClick();
             } else if (CursorNum == 2) {
                 clickbutton = true;
                 wait_select = false;
                 stop_scenario = false;
-                text = jumpstg[3];
-                LoadScenarioScript.SenarioJump(String.Empty + text);
+                get = jumpstg[3];
+                LoadScenarioScript.SenarioJump(get);
                 CallClick();
             } else if (CursorNum == 3) {
                 clickbutton = true;
                 wait_select = false;
                 stop_scenario = false;
-                text = jumpstg[5];
-                LoadScenarioScript.SenarioJump(String.Empty + text);
+                get = jumpstg[5];
+                LoadScenarioScript.SenarioJump(get);
                 CallClick();
             } else if (CursorNum == 4) {
                 clickbutton = true;
                 wait_select = false;
                 stop_scenario = false;
-                text = jumpstg[7];
-                LoadScenarioScript.SenarioJump(String.Empty + text);
+                get = jumpstg[7];
+                LoadScenarioScript.SenarioJump(get);
                 CallClick();
             } else if (CursorNum == 5) {
                 clickbutton = true;
                 wait_select = false;
                 stop_scenario = false;
-                text = jumpstg[9];
-                LoadScenarioScript.SenarioJump(String.Empty + text);
+                get = jumpstg[9];
+                LoadScenarioScript.SenarioJump(get);
                 CallClick();
             }
         }
@@ -785,61 +784,61 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
     }
 
     private void HoverChack() {
-        String text = GUI.tooltip;
-        if (text != String.Empty) {
+        String name = GUI.tooltip;
+        if (name != String.Empty) {
             timecount = 0.3f;
             if (show_msg_window && Sprite2DBGImageScript.chenge_bg_prosses == 0) {
-                if (text == "1") {
+                if (name == "1") {
                     nowflg[1] = 1;
                 } else {
                     nowflg[1] = 0;
                 }
-                if (text == "2") {
+                if (name == "2") {
                     nowflg[2] = 1;
                 } else {
                     nowflg[2] = 0;
                 }
-                if (text == "3") {
+                if (name == "3") {
                     nowflg[3] = 1;
                 } else {
                     nowflg[3] = 0;
                 }
-                if (text == "4") {
+                if (name == "4") {
                     nowflg[4] = 1;
                 } else {
                     nowflg[4] = 0;
                 }
-                if (text == "5") {
+                if (name == "5") {
                     nowflg[5] = 1;
                 } else {
                     nowflg[5] = 0;
                 }
-                if (text == "6") {
+                if (name == "6") {
                     nowflg[6] = 1;
                 } else {
                     nowflg[6] = 0;
                 }
-                if (text == "7") {
+                if (name == "7") {
                     nowflg[7] = 1;
                 } else {
                     nowflg[7] = 0;
                 }
-                if (text == "11") {
+                if (name == "11") {
                     nowflg[11] = 1;
                 } else {
                     nowflg[11] = 0;
                 }
-                if (text == "12") {
+                if (name == "12") {
                     nowflg[12] = 1;
                 } else {
                     nowflg[12] = 0;
                 }
-                if (text == "13") {
+                if (name == "13") {
                     nowflg[13] = 1;
                 } else {
                     nowflg[13] = 0;
                 }
-                if (text == "14") {
+                if (name == "14") {
                     nowflg[14] = 1;
                 } else {
                     nowflg[14] = 0;
@@ -847,7 +846,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
 
                 if (nowflg[1] != didflg[1] && !AutoModeSwitch) {
                     didflg[1] = nowflg[1];
-                    if (text == "1") {
+                    if (name == "1") {
                         btn[0] = FileLoad.LoadTexture2D("sysimage", "Sys_auto_on");
                         CreateSeScript.instanse.LoadSE("sys_over");
                     } else {
@@ -856,7 +855,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                 }
                 if (nowflg[2] != didflg[2] && !show_skip) {
                     didflg[2] = nowflg[2];
-                    if (text == "2") {
+                    if (name == "2") {
                         btn[1] = FileLoad.LoadTexture2D("sysimage", "Sys_skip_on");
                         CreateSeScript.instanse.LoadSE("sys_over");
                     } else {
@@ -865,7 +864,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                 }
                 if (nowflg[3] != didflg[3]) {
                     didflg[3] = nowflg[3];
-                    if (text == "3") {
+                    if (name == "3") {
                         btn[2] = FileLoad.LoadTexture2D("sysimage", "Sys_config_on");
                         CreateSeScript.instanse.LoadSE("sys_over");
                     } else {
@@ -874,7 +873,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                 }
                 if (nowflg[4] != didflg[4]) {
                     didflg[4] = nowflg[4];
-                    if (text == "4") {
+                    if (name == "4") {
                         btn[3] = FileLoad.LoadTexture2D("sysimage", "Sys_qsave_on");
                         CreateSeScript.instanse.LoadSE("sys_over");
                     } else {
@@ -884,7 +883,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
 
                 if (nowflg[5] != didflg[5]) {
                     didflg[5] = nowflg[5];
-                    if (text == "5") {
+                    if (name == "5") {
                         btn[4] = FileLoad.LoadTexture2D("sysimage", "Sys_qload_on");
                         CreateSeScript.instanse.LoadSE("sys_over");
                     } else {
@@ -894,7 +893,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
 
                 if (nowflg[6] != didflg[6]) {
                     didflg[6] = nowflg[6];
-                    if (text == "6") {
+                    if (name == "6") {
                         btn[5] = FileLoad.LoadTexture2D("sysimage", "Sys_save_on");
                         CreateSeScript.instanse.LoadSE("sys_over");
                     } else {
@@ -904,7 +903,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
 
                 if (nowflg[7] != didflg[7]) {
                     didflg[7] = nowflg[7];
-                    if (text == "7") {
+                    if (name == "7") {
                         btn[6] = FileLoad.LoadTexture2D("sysimage", "Sys_load_on");
                         CreateSeScript.instanse.LoadSE("sys_over");
                     } else {
@@ -914,7 +913,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
 
                 if (nowflg[11] != didflg[11]) {
                     didflg[11] = nowflg[11];
-                    if (text == "11") {
+                    if (name == "11") {
                         OCR();
                         selectstyle[0].normal.textColor = Color.cyan;
                     } else {
@@ -924,7 +923,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
 
                 if (nowflg[12] != didflg[12]) {
                     didflg[12] = nowflg[12];
-                    if (text == "12") {
+                    if (name == "12") {
                         OCR();
                         selectstyle[1].normal.textColor = Color.cyan;
                     } else {
@@ -934,7 +933,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
 
                 if (nowflg[13] != didflg[13]) {
                     didflg[13] = nowflg[13];
-                    if (text == "13") {
+                    if (name == "13") {
                         OCR();
                         selectstyle[2].normal.textColor = Color.cyan;
                     } else {
@@ -944,7 +943,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
 
                 if (nowflg[14] != didflg[14]) {
                     didflg[14] = nowflg[14];
-                    if (text == "14") {
+                    if (name == "14") {
                         OCR();
                         selectstyle[3].normal.textColor = Color.cyan;
                     } else {
@@ -1185,7 +1184,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[1];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                     if (GUI.Button(new Rect(pos[2].x + 20, pos[2].y + 100, t2d[2].width, 30), new GUIContent(jumpstg[4], "12"), selectstyle[1])
@@ -1195,7 +1194,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[3];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                 }
@@ -1208,7 +1207,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[1];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                     if (GUI.Button(new Rect(pos[2].x + 20, pos[2].y + 80, t2d[2].width, 30), new GUIContent(jumpstg[4], "12"), selectstyle[1])
@@ -1218,7 +1217,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[3];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                     if (GUI.Button(new Rect(pos[2].x + 20, pos[2].y + 110, t2d[2].width, 30), new GUIContent(jumpstg[6], "13"), selectstyle[2])
@@ -1228,7 +1227,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[5];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                 }
@@ -1240,7 +1239,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[1];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                     if (GUI.Button(new Rect(pos[2].x + 20, pos[2].y + 70, t2d[2].width, 30), new GUIContent(jumpstg[4], "12"), selectstyle[1])
@@ -1250,7 +1249,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[3];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                     if (GUI.Button(new Rect(pos[2].x + 20, pos[2].y + 100, t2d[2].width, 30), new GUIContent(jumpstg[6], "13"), selectstyle[2])
@@ -1260,7 +1259,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[5];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                     if (GUI.Button(new Rect(pos[2].x + 20, pos[2].y + 130, t2d[2].width, 30), new GUIContent(jumpstg[8], "14"), selectstyle[3])
@@ -1270,7 +1269,7 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
                         wait_select = false;
                         stop_scenario = false;
                         get = jumpstg[7];
-                        LoadScenarioScript.SenarioJump(String.Empty + get);
+                        LoadScenarioScript.SenarioJump(get);
                         CallClick();
                     }
                 }

@@ -27,9 +27,7 @@ namespace MyClasses
 			return load_tex;
 		}
 		public Texture2D LoadWWWTexture2D(string folder_name , string file_name){
-			string aURL;
-			aURL = "file:///" + Application.dataPath + "/../GameMaterial/"+folder_name+"/"+file_name+".png";
-			using(WWW wwwObj = new WWW(aURL)){
+			using(WWW wwwObj = new WWW("file:///" + Application.dataPath + "/../GameMaterial/"+folder_name+"/"+file_name+".png")){
 				while(!wwwObj.isDone){}
 	    		return wwwObj.texture;
 			}

@@ -383,15 +383,15 @@ public class LoadScript : MonoBehaviour {
 				if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9) {
 					// 16-9で入りきらない
 					float up = Screen.width * Screen.currentResolution.height;
-					float fff = up / Screen.currentResolution.width;
-					Screen.SetResolution (1280, (int)fff, true);
-					winaspy = (fff - 720) / 2;
+					float asp = up / Screen.currentResolution.width;
+					Screen.SetResolution (1280, (int)asp, true);
+					winaspy = (asp - 720) / 2;
 				} else {
 					// 16-9で入りきる
 					float up = Screen.height * Screen.currentResolution.width;
-					float fff = up / Screen.currentResolution.height;
-					Screen.SetResolution ((int)fff, 720, true);
-					winaspx = (fff - 1280) / 2;
+					float asp = up / Screen.currentResolution.height;
+					Screen.SetResolution ((int)asp, 720, true);
+					winaspx = (asp - 1280) / 2;
 				}
 				SetPos ();
 			} else {
@@ -421,15 +421,15 @@ public class LoadScript : MonoBehaviour {
 				if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9) {
 					// 16-9で入りきらない
 					float up = Screen.width * Screen.currentResolution.height;
-					float fff = up / Screen.currentResolution.width;
-					Screen.SetResolution (1280, (int)fff, true);
-					winaspy = (fff - 720) / 2;
+					float asp = up / Screen.currentResolution.width;
+					Screen.SetResolution (1280, (int)asp, true);
+					winaspy = (asp - 720) / 2;
 				} else {
 					// 16-9で入りきる
 					float up = Screen.height * Screen.currentResolution.width;
-					float fff = up / Screen.currentResolution.height;
-					Screen.SetResolution ((int)fff, 720, true);
-					winaspx = (fff - 1280) / 2;
+					float asp = up / Screen.currentResolution.height;
+					Screen.SetResolution ((int)asp, 720, true);
+					winaspx = (asp - 1280) / 2;
 				}
 			}
 		}
@@ -443,17 +443,17 @@ public class LoadScript : MonoBehaviour {
 				if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9) {
 					// 16-9で入りきらない
 					float up = Screen.width * Screen.currentResolution.height;
-					float fff = up / Screen.currentResolution.width;
+					float asp = up / Screen.currentResolution.width;
 					Screen.SetResolution (1280, 720, false);
-					Screen.SetResolution (1280, (int)fff, true);
-					winaspy = (fff - 720) / 2;
+					Screen.SetResolution (1280, (int)asp, true);
+					winaspy = (asp - 720) / 2;
 				} else {
 					// 16-9で入りきる
 					float up = Screen.height * Screen.currentResolution.width;
-					float fff = up / Screen.currentResolution.height;
+					float asp = up / Screen.currentResolution.height;
 					Screen.SetResolution (1280, 720, false);
-					Screen.SetResolution ((int)fff, 720, true);
-					winaspx = (fff - 1280) / 2;
+					Screen.SetResolution ((int)asp, 720, true);
+					winaspx = (asp - 1280) / 2;
 				}
 				SetPos ();
 			} else {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class oggscript : MonoBehaviour {
 	public static oggscript instanse;
-	float asd;
+	float alpha;
 	float fedetime;
 	float nowfede;
 	int nowtext;
@@ -22,18 +22,18 @@ public class oggscript : MonoBehaviour {
 			Debug.Log("click");
 		}
 		if (nowfede != 0) {
-			asd = Mathf.Clamp01(nowfede / fedetime);
-			if(!Fadeinout){ asd = 1 - asd; }
-			var asu = new Texture2D(1,1);
-			renderer.material.mainTexture = asu;
-			for(int i = 0 ; i < asu.height; i++){
-				for(int j = 0 ; j < asu.width ; j++){
-					Color a = new Color(FadeColor.r,FadeColor.g,FadeColor.b,asd);
-					asu.SetPixel(j,i,a);}
+			alpha = Mathf.Clamp01(nowfede / fedetime);
+			if(!Fadeinout){ alpha = 1 - alpha; }
+			var tex = new Texture2D(1,1);
+			renderer.material.mainTexture = tex;
+			for(int i = 0 ; i < tex.height; i++){
+				for(int j = 0 ; j < tex.width ; j++){
+					Color a = new Color(FadeColor.r,FadeColor.g,FadeColor.b,alpha);
+					tex.SetPixel(j,i,a);}
 			}
 			Destroy(t2d);
-			t2d = asu;
-			asu.Apply ();
+			t2d = tex;
+			tex.Apply ();
 			if(nowfede != 0){
 				if(nowfede > 0){
 					nowfede -= Time.deltaTime;

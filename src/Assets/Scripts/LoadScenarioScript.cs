@@ -7,7 +7,7 @@ using System;
 public class LoadScenarioScript : MonoBehaviour {
 	static int text_num;
 	static string[] texts;//Sccenario text
-	static StringBuilder did_asd;
+	static StringBuilder did_read;
 	private static int changenum = 0;
 	private static string LastName = string.Empty;
     private static string stj = string.Empty;
@@ -119,7 +119,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			didreadnum[i] = 0;
             didreadswitch = didreadswitch + "0";
         }
-		did_asd = new StringBuilder(didreadswitch);
+		did_read = new StringBuilder(didreadswitch);
 
 		QSaveQLoadScript.instanse.LoadDidRead();
 	}
@@ -179,7 +179,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			string aiCheck = sendText.Substring(0,1);
 			string aiCheck1 = sendText.Substring((sendText.Length - 1),1);
 			didreadnum [text_num] = 1;
-			string aichir1 = did_asd.ToString();
+			string aichir1 = did_read.ToString();
 			if(aichir1.Length != 0)
 			{
 				int aiintg = text_num + 1;
@@ -190,7 +190,7 @@ public class LoadScenarioScript : MonoBehaviour {
 					aichir2 = aichir1.Substring(text_num,1);
 					int intg2 = int.Parse(aichir2);
 					CreateMessageWindowGUIScript.instanse.didc = intg;
-					did_asd = did_asd.Replace("0","1", text_num,1);
+					did_read = did_read.Replace("0","1", text_num,1);
 				}
 			}
 			if (aiCheck.Equals(";") || aiCheck.Equals("*") || aiCheck.Equals("@") || aiCheck.Equals("/"))//コメント
@@ -234,7 +234,7 @@ public class LoadScenarioScript : MonoBehaviour {
 			}
 			else
 			{
-				logs[log_num] = string.Empty + LastName + string.Empty + sendText;
+				logs[log_num] = LastName + sendText;
 				log_num ++;
 				if(log_num > 99)
 				{
@@ -625,8 +625,7 @@ public class LoadScenarioScript : MonoBehaviour {
 	//
 	public static string SenddidreadNum()
 	{
-		string brain = did_asd.ToString();
-		return brain;
+		return did_read.ToString();
 	}
 
 	//
@@ -634,8 +633,7 @@ public class LoadScenarioScript : MonoBehaviour {
 	// 
 	public static void SendDidLoadData(string readed)
 	{
-		StringBuilder btain = new StringBuilder(readed);
-		did_asd = btain;
+		did_read = new StringBuilder(readed);
 	}
 
 	//------------------変数の計算用----------------------

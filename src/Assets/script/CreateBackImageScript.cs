@@ -49,15 +49,15 @@ public class CreateBackImageScript : MonoBehaviour {
 	}
 	
 	public Texture2D LoadTexture2D(string folder_name, string file_name){
-		Texture2D tex2D1 = new Texture2D(0, 0);
+		Texture2D tex2D = new Texture2D(0, 0);
 		url = Application.dataPath + "/../GameMaterial/"+ folder_name+"/"+ file_name +".png";
 			if(File.Exists(url)){
-			tex2D1.LoadImage(LoadBytes(url));	            // pngのバイナリデータからTexture2D形式のデータを生成します。
+			tex2D.LoadImage(LoadBytes(url));	            // pngのバイナリデータからTexture2D形式のデータを生成します。
 			}else{
 			url = Application.dataPath + "/../GameMaterial/"+ folder_name+"/"+ file_name +".psm";
-			tex2D1.LoadImage(LoadBytesDec(url));
+			tex2D.LoadImage(LoadBytesDec(url));
 			}
-		return tex2D1;
+		return tex2D;
 	}
 		
 }

@@ -431,7 +431,6 @@ public class QSaveQLoadScript : MonoBehaviour {
 			CreateMessageWindowGUIScript.instanse.ShowName(splittexts[1]);
 		}
 		
-		splittexts = texts[12].Split(new char[] {' ', '='}, System.StringSplitOptions.RemoveEmptyEntries);
 		nowtext = texts[12].Replace("nowtext ", string.Empty);
 		if(texts[12].Equals("nowtext empty")){
 		}else{
@@ -456,7 +455,7 @@ public class QSaveQLoadScript : MonoBehaviour {
 		if(charaname == "empty"){
 		LoadScenarioScript.logs[0] = nowtext;
 		}else{
-			LoadScenarioScript.logs[0] = charaname+string.Empty+nowtext;
+			LoadScenarioScript.logs[0] = charaname+nowtext;
 		}
 		LoadScenarioScript.log_num = 1;
 	}

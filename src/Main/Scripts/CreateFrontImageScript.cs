@@ -62,8 +62,7 @@ public class CreateFrontImageScript : MonoBehaviour
 	{
 		if (on_load)
 		{
-			float num = Time.realtimeSinceStartup - oldTime;
-			if (num >= INTERVAL)
+			if (Time.realtimeSinceStartup - oldTime >= INTERVAL)
 			{
 				if (eye == 0)
 				{
@@ -81,8 +80,7 @@ public class CreateFrontImageScript : MonoBehaviour
 				{
 					eye = 0;
 					oldTime = Time.realtimeSinceStartup;
-					int num2 = Random.Range(0, 10);
-					if (num2 < 7)
+					if (Random.Range(0, 10) < 7)
 					{
 						INTERVAL = Random.Range(1f, 2.5f);
 					}
@@ -107,20 +105,20 @@ public class CreateFrontImageScript : MonoBehaviour
 	public void ShowFGImage(string file_pass, string face_name)
 	{
 		on_load = true;
-		string text = string.Empty;
+		string charaName = string.Empty;
 		if (file_pass.IndexOf("千佳") != -1)
 		{
-			text = "千佳";
+			charaName = "千佳";
 		}
 		else if (file_pass.IndexOf("姫子") != -1)
 		{
-			text = "姫子";
+			charaName = "姫子";
 		}
 		else if (file_pass.IndexOf("響") != -1)
 		{
-			text = "響";
+			charaName = "響";
 		}
-		t2d[0].LoadImage(LoadBytes(Application.dataPath + "/../GameMaterial/fgimage/" + file_pass + "/" + text + "体.png"));
+		t2d[0].LoadImage(LoadBytes(Application.dataPath + "/../GameMaterial/fgimage/" + file_pass + "/" + charaName + "体.png"));
 		t2d[1].LoadImage(LoadBytes(Application.dataPath + "/../GameMaterial/fgimage/" + file_pass + "/" + face_name + ".png"));
 		if (base.gameObject.tag == "chara0")
 		{

@@ -16,8 +16,7 @@ public class FadeScript : MonoBehaviour
 
 	private void OnGUI()
 	{
-		float num = Mathf.Clamp01(Time.deltaTime);
-		alpha = Mathf.Clamp01(alpha - num);
+		alpha = Mathf.Clamp01(alpha - Mathf.Clamp01(Time.deltaTime));
 		GUI.color = new Color(0f, 0f, 0f, alpha);
 		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), blackTexture);
 	}

@@ -36,15 +36,15 @@ public class Sprite2DBGImageScript : MonoBehaviour
 		{
 			if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
 			{
-				float num = (float)(1280 * Screen.currentResolution.height);
-				float num2 = num / (float)Screen.currentResolution.width;
-				winaspy = (num2 - 720f) / 2f;
+				float temp1 = 1280 * Screen.currentResolution.height;
+				float reso = temp1 / Screen.currentResolution.width;
+				winaspy = (reso - 720f) / 2f;
 			}
 			else
 			{
-				float num3 = (float)(720 * Screen.currentResolution.width);
-				float num4 = num3 / (float)Screen.currentResolution.height;
-				winaspx = (num4 - 1280f) / 2f;
+				float temp1 = 720 * Screen.currentResolution.width;
+				float reso = temp1 / Screen.currentResolution.height;
+				winaspx = (reso - 1280f) / 2f;
 			}
 		}
 	}
@@ -101,19 +101,19 @@ public class Sprite2DBGImageScript : MonoBehaviour
 			{
 				if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
 				{
-					float num = (float)(Screen.width * Screen.currentResolution.height);
-					float num2 = num / (float)Screen.currentResolution.width;
+					float temp1 = Screen.width * Screen.currentResolution.height;
+					float reso = temp1 / Screen.currentResolution.width;
 					Screen.SetResolution(1280, 720, false);
-					Screen.SetResolution(1280, (int)num2, true);
-					winaspy = (num2 - 720f) / 2f;
+					Screen.SetResolution(1280, (int)reso, true);
+					winaspy = (reso - 720f) / 2f;
 				}
 				else
 				{
-					float num3 = (float)(Screen.height * Screen.currentResolution.width);
-					float num4 = num3 / (float)Screen.currentResolution.height;
+					float temp1 = Screen.height * Screen.currentResolution.width;
+					float reso = temp1 / Screen.currentResolution.height;
 					Screen.SetResolution(1280, 720, false);
-					Screen.SetResolution((int)num4, 720, true);
-					winaspx = (num4 - 1280f) / 2f;
+					Screen.SetResolution((int)reso, 720, true);
+					winaspx = (reso - 1280f) / 2f;
 				}
 			}
 			else
@@ -165,10 +165,10 @@ public class Sprite2DBGImageScript : MonoBehaviour
 	{
 		FileStream input = new FileStream(path, FileMode.Open, FileAccess.Read);
 		BinaryReader binaryReader = new BinaryReader(input);
-		byte[] array = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
+		byte[] bytes = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
 		binaryReader.Close();
-		array[0] = (byte)(array[0] - 100);
-		return array;
+		bytes[0] = (byte)(bytes[0] - 100);
+		return bytes;
 	}
 
 	private static byte[] LoadBytes(string path)

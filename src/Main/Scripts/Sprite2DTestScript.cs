@@ -70,15 +70,15 @@ public class Sprite2DTestScript : MonoBehaviour
 		{
 			if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
 			{
-				float num = (float)(1280 * Screen.currentResolution.height);
-				float num2 = num / (float)Screen.currentResolution.width;
-				winaspy = (num2 - 720f) / 2f;
+				float temp1 = 1280 * Screen.currentResolution.height;
+				float reso = temp1 / Screen.currentResolution.width;
+				winaspy = (reso - 720f) / 2f;
 			}
 			else
 			{
-				float num3 = (float)(720 * Screen.currentResolution.width);
-				float num4 = num3 / (float)Screen.currentResolution.height;
-				winaspx = (num4 - 1280f) / 2f;
+				float temp1 = 720 * Screen.currentResolution.width;
+				float reso = temp1 / Screen.currentResolution.height;
+				winaspx = (reso - 1280f) / 2f;
 			}
 		}
 	}
@@ -123,8 +123,7 @@ public class Sprite2DTestScript : MonoBehaviour
 	{
 		if (on_load)
 		{
-			float num = Time.realtimeSinceStartup - oldTime;
-			if (num >= INTERVAL)
+			if (Time.realtimeSinceStartup - oldTime >= INTERVAL)
 			{
 				if (eye == 0)
 				{
@@ -142,8 +141,7 @@ public class Sprite2DTestScript : MonoBehaviour
 				{
 					eye = 0;
 					oldTime = Time.realtimeSinceStartup;
-					int num2 = Random.Range(0, 10);
-					if (num2 < 7)
+					if (Random.Range(0, 10) < 7)
 					{
 						INTERVAL = Random.Range(1f, 2.5f);
 					}
@@ -172,19 +170,19 @@ public class Sprite2DTestScript : MonoBehaviour
 			{
 				if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9)
 				{
-					float num = (float)(Screen.width * Screen.currentResolution.height);
-					float num2 = num / (float)Screen.currentResolution.width;
+					float temp1 = Screen.width * Screen.currentResolution.height;
+					float reso = temp1 / Screen.currentResolution.width;
 					Screen.SetResolution(1280, 720, false);
-					Screen.SetResolution(1280, (int)num2, true);
-					winaspy = (num2 - 720f) / 2f;
+					Screen.SetResolution(1280, (int)reso, true);
+					winaspy = (reso - 720f) / 2f;
 				}
 				else
 				{
-					float num3 = (float)(Screen.height * Screen.currentResolution.width);
-					float num4 = num3 / (float)Screen.currentResolution.height;
+					float temp1 = Screen.height * Screen.currentResolution.width;
+					float reso = temp1 / Screen.currentResolution.height;
 					Screen.SetResolution(1280, 720, false);
-					Screen.SetResolution((int)num4, 720, true);
-					winaspx = (num4 - 1280f) / 2f;
+					Screen.SetResolution((int)reso, 720, true);
+					winaspx = (reso - 1280f) / 2f;
 				}
 			}
 			else
@@ -199,25 +197,25 @@ public class Sprite2DTestScript : MonoBehaviour
 	public void ShowFGImage(string fileName, string faceNum)
 	{
 		on_load = true;
-		string text = fileName + "_a";
-		string text2 = text + "_" + faceNum;
-		FileInfo fileInfo = new FileInfo(Application.dataPath + "/../GameMaterial/fgimage/" + text2 + "/0.asd");
+		string bodyName = fileName + "_a";
+		string faceFolder = bodyName + "_" + faceNum;
+		FileInfo fileInfo = new FileInfo(Application.dataPath + "/../GameMaterial/fgimage/" + faceFolder + "/0.asd");
 		try
 		{
 			using (StreamReader streamReader = new StreamReader(fileInfo.OpenRead(), System.Text.Encoding.UTF8))
 			{
-				string[] array = streamReader.ReadToEnd().Split(new char[2] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
-				face_pos = new Vector2(int.Parse(array[0]), int.Parse(array[1]));
+				string[] lines = streamReader.ReadToEnd().Split(new char[2] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+				face_pos = new Vector2(int.Parse(lines[0]), int.Parse(lines[1]));
 			}
 		}
 		catch (System.IO.FileNotFoundException)
 		{
 			Debug.Log("asdファイルが見つかりません。");
 		}
-		t2d[0] = FileLoad.LoadTexture2D("fgimage", text);
-		t2d[1] = FileLoad.LoadTexture2D("fgimage", text2 + "/1");
-		t2d[2] = FileLoad.LoadTexture2D("fgimage", text2 + "/2");
-		t2d[3] = FileLoad.LoadTexture2D("fgimage", text2 + "/3");
+		t2d[0] = FileLoad.LoadTexture2D("fgimage", bodyName);
+		t2d[1] = FileLoad.LoadTexture2D("fgimage", faceFolder + "/1");
+		t2d[2] = FileLoad.LoadTexture2D("fgimage", faceFolder + "/2");
+		t2d[3] = FileLoad.LoadTexture2D("fgimage", faceFolder + "/3");
 		if (base.gameObject.tag == "charaC")
 		{
 			pos.x = 640 - t2d[0].width / 2;

@@ -197,7 +197,7 @@ public class FirstScript : MonoBehaviour
 			StreamWriter sw;
 			
 			sw = new StreamWriter(Application.dataPath + "/../GameMaterial/SaveData/DidScene", false, System.Text.Encoding.UTF8);
-            for (int wdwwd = 0; wdwwd < 20; wdwwd++)
+            for (int i = 0; i < 20; i++)
             {
                 sw.WriteLine("0");
             }
