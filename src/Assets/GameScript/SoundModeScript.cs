@@ -334,151 +334,151 @@ public class SoundModeScript: MonoBehaviour{
 		}
 	}
 	void OnGUI(){
-		GUI.DrawTexture(new Rect(winaspx,winaspy,(float)t2d[0].width,(float)t2d[0].height),t2d[0]);
+		GUI.DrawTexture(new Rect(winaspx,winaspy,t2d[0].width,t2d[0].height),t2d[0]);
 		if(CursorNum != 0){
 		}
 		if(typenum == 3 || typenum ==4 ){
 			if(playspund == 0){
-				if(GUI.Button(new Rect(pos[6].x,pos[6].y,(float)t2d[6].width,(float)t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[6].x,pos[6].y,t2d[6].width,t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(1);
 					}
 				}
-				if(GUI.Button(new Rect(pos[7].x,pos[7].y,(float)t2d[7].width,(float)t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[7].x,pos[7].y,t2d[7].width,t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(2);
 					}
 				}
-				if(GUI.Button(new Rect(pos[8].x,pos[8].y,(float)t2d[8].width,(float)t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[8].x,pos[8].y,t2d[8].width,t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(3);
 					}
 				}
-				if(GUI.Button(new Rect(pos[9].x,pos[9].y,(float)t2d[9].width,(float)t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[9].x,pos[9].y,t2d[9].width,t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(4);
 					}
 				}
-				if(GUI.Button(new Rect(pos[10].x,pos[10].y,(float)t2d[10].width,(float)t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[10].x,pos[10].y,t2d[10].width,t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(5);
 					}
 				}
 			}else if(playspund == 1){
-				GUI.DrawTexture(new Rect(pos[6].x,pos[6].y,(float)t2d[6].width,(float)t2d[6].height),t2d[6]);
-				if(GUI.Button(new Rect(pos[7].x,pos[7].y,(float)t2d[7].width,(float)t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
+				GUI.DrawTexture(new Rect(pos[6].x,pos[6].y,t2d[6].width,t2d[6].height),t2d[6]);
+				if(GUI.Button(new Rect(pos[7].x,pos[7].y,t2d[7].width,t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(2);
 					}
 				}
-				if(GUI.Button(new Rect(pos[8].x,pos[8].y,(float)t2d[8].width,(float)t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[8].x,pos[8].y,t2d[8].width,t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(3);
 					}
 				}
-				if(GUI.Button(new Rect(pos[9].x,pos[9].y,(float)t2d[9].width,(float)t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[9].x,pos[9].y,t2d[9].width,t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(4);
 					}
 				}
-				if(GUI.Button(new Rect(pos[10].x,pos[10].y,(float)t2d[10].width,(float)t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[10].x,pos[10].y,t2d[10].width,t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(5);
 					}
 				}
 			}else if(playspund == 2){
-				if(GUI.Button(new Rect(pos[6].x,pos[6].y,(float)t2d[6].width,(float)t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[6].x,pos[6].y,t2d[6].width,t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(1);
 					}
 				}
-				GUI.DrawTexture(new Rect(pos[7].x,pos[7].y,(float)t2d[7].width,(float)t2d[7].height),t2d[7]);
-				if(GUI.Button(new Rect(pos[8].x,pos[8].y,(float)t2d[8].width,(float)t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
+				GUI.DrawTexture(new Rect(pos[7].x,pos[7].y,t2d[7].width,t2d[7].height),t2d[7]);
+				if(GUI.Button(new Rect(pos[8].x,pos[8].y,t2d[8].width,t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(3);
 					}
 				}
-				if(GUI.Button(new Rect(pos[9].x,pos[9].y,(float)t2d[9].width,(float)t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[9].x,pos[9].y,t2d[9].width,t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(4);
 					}
 				}
-				if(GUI.Button(new Rect(pos[10].x,pos[10].y,(float)t2d[10].width,(float)t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[10].x,pos[10].y,t2d[10].width,t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(5);
 					}
 				}
 			}else if(playspund == 3){
-				if(GUI.Button(new Rect(pos[6].x,pos[6].y,(float)t2d[6].width,(float)t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[6].x,pos[6].y,t2d[6].width,t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(1);
 					}
 				}
-				if(GUI.Button(new Rect(pos[7].x,pos[7].y,(float)t2d[7].width,(float)t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[7].x,pos[7].y,t2d[7].width,t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(2);
 					}
 				}
-				GUI.DrawTexture(new Rect(pos[8].x,pos[8].y,(float)t2d[8].width,(float)t2d[8].height),t2d[8]);
-				if(GUI.Button(new Rect(pos[9].x,pos[9].y,(float)t2d[9].width,(float)t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
+				GUI.DrawTexture(new Rect(pos[8].x,pos[8].y,t2d[8].width,t2d[8].height),t2d[8]);
+				if(GUI.Button(new Rect(pos[9].x,pos[9].y,t2d[9].width,t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(4);
 					}
 				}
-				if(GUI.Button(new Rect(pos[10].x,pos[10].y,(float)t2d[10].width,(float)t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[10].x,pos[10].y,t2d[10].width,t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(5);
 					}
 				}
 			}else if(playspund == 4){
-				if(GUI.Button(new Rect(pos[6].x,pos[6].y,(float)t2d[6].width,(float)t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[6].x,pos[6].y,t2d[6].width,t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(1);
 					}
 				}
-				if(GUI.Button(new Rect(pos[7].x,pos[7].y,(float)t2d[7].width,(float)t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[7].x,pos[7].y,t2d[7].width,t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(2);
 					}
 				}
-				if(GUI.Button(new Rect(pos[8].x,pos[8].y,(float)t2d[8].width,(float)t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[8].x,pos[8].y,t2d[8].width,t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(3);
 					}
 				}
-				GUI.DrawTexture(new Rect(pos[9].x,pos[9].y,(float)t2d[9].width,(float)t2d[9].height),t2d[9]);
-				if(GUI.Button(new Rect(pos[10].x,pos[10].y,(float)t2d[10].width,(float)t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
+				GUI.DrawTexture(new Rect(pos[9].x,pos[9].y,t2d[9].width,t2d[9].height),t2d[9]);
+				if(GUI.Button(new Rect(pos[10].x,pos[10].y,t2d[10].width,t2d[10].height),new GUIContent(t2d[10], "10"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(5);
 					}
 				}
 			}else if(playspund == 5){
-				if(GUI.Button(new Rect(pos[6].x,pos[6].y,(float)t2d[6].width,(float)t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[6].x,pos[6].y,t2d[6].width,t2d[6].height),new GUIContent(t2d[6], "6"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(1);
 					}
 				}
-				if(GUI.Button(new Rect(pos[7].x,pos[7].y,(float)t2d[7].width,(float)t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[7].x,pos[7].y,t2d[7].width,t2d[7].height),new GUIContent(t2d[7], "7"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(2);
 					}
 				}
-				if(GUI.Button(new Rect(pos[8].x,pos[8].y,(float)t2d[8].width,(float)t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[8].x,pos[8].y,t2d[8].width,t2d[8].height),new GUIContent(t2d[8], "8"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(3);
 					}
 				}
-				if(GUI.Button(new Rect(pos[9].x,pos[9].y,(float)t2d[9].width,(float)t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
+				if(GUI.Button(new Rect(pos[9].x,pos[9].y,t2d[9].width,t2d[9].height),new GUIContent(t2d[9], "9"),Buttonstyle)){
 					if(Input.GetMouseButtonUp(0)){
 						ResetSound(4);
 					}
 				}
-				GUI.DrawTexture(new Rect(pos[10].x,pos[10].y,(float)t2d[10].width,(float)t2d[10].height),t2d[10]);
+				GUI.DrawTexture(new Rect(pos[10].x,pos[10].y,t2d[10].width,t2d[10].height),t2d[10]);
 			}
 		}
 		
 		if(typenum == 3){
-			if(GUI.Button(new Rect(pos[1].x,pos[1].y,(float)t2d[1].width,(float)t2d[1].height),new GUIContent(t2d[1], "1"),Buttonstyle)){
+			if(GUI.Button(new Rect(pos[1].x,pos[1].y,t2d[1].width,t2d[1].height),new GUIContent(t2d[1], "1"),Buttonstyle)){
 				if(Input.GetMouseButtonUp(0)){
 					asn = 1;
 					typenum = 10;
@@ -487,7 +487,7 @@ public class SoundModeScript: MonoBehaviour{
 					CreateSeScript.instanse.LoadSE("sys_yes");
 				}
 			}
-			if(GUI.Button(new Rect(pos[2].x,pos[2].y,(float)t2d[2].width,(float)t2d[2].height),new GUIContent(t2d[2], "2"),Buttonstyle)){
+			if(GUI.Button(new Rect(pos[2].x,pos[2].y,t2d[2].width,t2d[2].height),new GUIContent(t2d[2], "2"),Buttonstyle)){
 				if(Input.GetMouseButtonUp(0)){
 					asn = 2;
 					typenum = 10;
@@ -496,8 +496,8 @@ public class SoundModeScript: MonoBehaviour{
 					CreateSeScript.instanse.LoadSE("sys_yes");
 				}
 			}
-			GUI.DrawTexture(new Rect(pos[3].x,pos[3].y,(float)t2d[3].width,(float)t2d[3].height),t2d[3]);
-			if(GUI.Button(new Rect(pos[4].x,pos[4].y,(float)t2d[4].width,(float)t2d[4].height),new GUIContent(t2d[4], "4"),Buttonstyle)){
+			GUI.DrawTexture(new Rect(pos[3].x,pos[3].y,t2d[3].width,t2d[3].height),t2d[3]);
+			if(GUI.Button(new Rect(pos[4].x,pos[4].y,t2d[4].width,t2d[4].height),new GUIContent(t2d[4], "4"),Buttonstyle)){
 				if(Input.GetMouseButtonUp(0)){
 					asn = 4;
 					typenum = 10;
@@ -508,18 +508,18 @@ public class SoundModeScript: MonoBehaviour{
 			}
 		}
 		if(typenum ==1 || typenum == 2 || typenum == 10 ){
-			GUI.DrawTexture(new Rect(pos[1].x,pos[1].y,(float)t2d[1].width,(float)t2d[1].height),t2d[1]);
-			GUI.DrawTexture(new Rect(pos[2].x,pos[2].y,(float)t2d[2].width,(float)t2d[2].height),t2d[2]);
-			GUI.DrawTexture(new Rect(pos[3].x,pos[3].y,(float)t2d[3].width,(float)t2d[3].height),t2d[3]);
-			GUI.DrawTexture(new Rect(pos[4].x,pos[4].y,(float)t2d[4].width,(float)t2d[4].height),t2d[4]);
-			GUI.DrawTexture(new Rect(pos[6].x,pos[6].y,(float)t2d[6].width,(float)t2d[6].height),t2d[6]);
-			GUI.DrawTexture(new Rect(pos[7].x,pos[7].y,(float)t2d[7].width,(float)t2d[7].height),t2d[7]);
-			GUI.DrawTexture(new Rect(pos[8].x,pos[8].y,(float)t2d[8].width,(float)t2d[8].height),t2d[8]);
-			GUI.DrawTexture(new Rect(pos[9].x,pos[9].y,(float)t2d[9].width,(float)t2d[9].height),t2d[9]);
-			GUI.DrawTexture(new Rect(pos[10].x,pos[10].y,(float)t2d[10].width,(float)t2d[10].height),t2d[10]);
+			GUI.DrawTexture(new Rect(pos[1].x,pos[1].y,t2d[1].width,t2d[1].height),t2d[1]);
+			GUI.DrawTexture(new Rect(pos[2].x,pos[2].y,t2d[2].width,t2d[2].height),t2d[2]);
+			GUI.DrawTexture(new Rect(pos[3].x,pos[3].y,t2d[3].width,t2d[3].height),t2d[3]);
+			GUI.DrawTexture(new Rect(pos[4].x,pos[4].y,t2d[4].width,t2d[4].height),t2d[4]);
+			GUI.DrawTexture(new Rect(pos[6].x,pos[6].y,t2d[6].width,t2d[6].height),t2d[6]);
+			GUI.DrawTexture(new Rect(pos[7].x,pos[7].y,t2d[7].width,t2d[7].height),t2d[7]);
+			GUI.DrawTexture(new Rect(pos[8].x,pos[8].y,t2d[8].width,t2d[8].height),t2d[8]);
+			GUI.DrawTexture(new Rect(pos[9].x,pos[9].y,t2d[9].width,t2d[9].height),t2d[9]);
+			GUI.DrawTexture(new Rect(pos[10].x,pos[10].y,t2d[10].width,t2d[10].height),t2d[10]);
 		}
 		if(blsw){
-			GUI.DrawTexture(new Rect(winaspx,winaspy,(float)bgblack.width,(float)bgblack.height),bgblack);
+			GUI.DrawTexture(new Rect(winaspx,winaspy,bgblack.width,bgblack.height),bgblack);
 		}
 		HoverChack ();
 	}
