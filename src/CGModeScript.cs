@@ -163,7 +163,7 @@ public class CGModeScript : MonoBehaviour {
         pos[23] = new Vector2(687.0f,481.0f);
         pos[24] = new Vector2(867.0f,481.0f);
         pos[25] = new Vector2(0.0f,0.0f);
-        for (int i=0;i<26;i++) {
+        for (int i=0;i<size;i++) {
             pos[i].x = pos[i].x+winaspx;
             pos[i].y = pos[i].y+winaspy;
         }

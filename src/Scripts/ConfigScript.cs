@@ -149,7 +149,7 @@ public class ConfigScript : MonoBehaviour {
 		pos[27] = new Vector2(723,643);
 		pos[28] = new Vector2(997,643);
 		pos[29] = new Vector2(756,643);
-		for(int i=0;i<30;i++){
+		for(int i=0;i<size;i++){
 			pos[i].x = pos[i].x + winaspx;
 			pos[i].y = pos[i].y + winaspy;
 		}

@@ -125,7 +125,7 @@ public class SceneModeScript : MonoBehaviour {
 		pos[7].x=146f;pos[7].y=449f; // tr03
 		pos[25].x=0f;pos[25].y=0f; // black
 		
-		for(int i=0;i < 26;i++){
+		for(int i=0;i < this.size;i++){
 			pos[i].x=pos[i].x+this.winaspx;
 			pos[i].y=pos[i].y+this.winaspy;
 		}
