@@ -65,13 +65,13 @@ public class CGModeScript : MonoBehaviour {
         oldFscreen = Screen.fullScreen;
         if (Screen.fullScreen) {
             if (Screen.currentResolution.height*16 > Screen.currentResolution.width*9) {
-                float sah = 1280*Screen.currentResolution.height;
-                float wah = sah/Screen.currentResolution.width;
-                winaspy = (wah-720)/2;
+                float ww = 1280*Screen.currentResolution.height;
+                float nh = ww/Screen.currentResolution.width;
+                winaspy = (nh-720)/2;
             } else {
-                float say = 720*Screen.currentResolution.width;
-                float way = say/Screen.currentResolution.height;
-                winaspx = (way-1280)/2;
+                float hw = 720*Screen.currentResolution.width;
+                float nw = hw/Screen.currentResolution.height;
+                winaspx = (nw-1280)/2;
             }
         }
     }
@@ -288,15 +288,15 @@ public class CGModeScript : MonoBehaviour {
         } else if (cfwcnt == 3) {
             if (oldFscreen) {
                 if (Screen.currentResolution.height*16 > Screen.currentResolution.width*9) {
-                    float sah = Screen.width*Screen.currentResolution.height;
-                    float wah = sah/Screen.currentResolution.width;
-                    Screen.SetResolution(1280,(int)wah,true);
-                    winaspy = (wah-720)/2;
+                    float ww = Screen.width*Screen.currentResolution.height;
+                    float nh = ww/Screen.currentResolution.width;
+                    Screen.SetResolution(1280,(int)nh,true);
+                    winaspy = (nh-720)/2;
                 } else {
-                    float say = Screen.height*Screen.currentResolution.width;
-                    float way = say/Screen.currentResolution.height;
-                    Screen.SetResolution((int)way,720,true);
-                    winaspx = (way-1280)/2;
+                    float hw = Screen.height*Screen.currentResolution.width;
+                    float nw = hw/Screen.currentResolution.height;
+                    Screen.SetResolution((int)nw,720,true);
+                    winaspx = (nw-1280)/2;
                 }
                 SetPos();
             } else {
@@ -321,15 +321,15 @@ public class CGModeScript : MonoBehaviour {
                 Screen.SetResolution(1280,720,false);
             } else {
                 if (Screen.currentResolution.height*16 > Screen.currentResolution.width*9) {
-                    float sah = Screen.width*Screen.currentResolution.height;
-                    float wah = sah/Screen.currentResolution.width;
-                    Screen.SetResolution(1280,(int)wah,true);
-                    winaspy = (wah-720)/2;
+                    float ww = Screen.width*Screen.currentResolution.height;
+                    float nh = ww/Screen.currentResolution.width;
+                    Screen.SetResolution(1280,(int)nh,true);
+                    winaspy = (nh-720)/2;
                 } else {
-                    float say = Screen.height*Screen.currentResolution.width;
-                    float way = say/Screen.currentResolution.height;
-                    Screen.SetResolution((int)way,720,true);
-                    winaspx = (way-1280)/2;
+                    float hw = Screen.height*Screen.currentResolution.width;
+                    float nw = hw/Screen.currentResolution.height;
+                    Screen.SetResolution((int)nw,720,true);
+                    winaspx = (nw-1280)/2;
                 }
             }
         }
@@ -339,17 +339,17 @@ public class CGModeScript : MonoBehaviour {
             oldFscreen = Screen.fullScreen;
             if (Screen.fullScreen) {
                 if (Screen.currentResolution.height*16 > Screen.currentResolution.width*9) {
-                    float sah = Screen.width*Screen.currentResolution.height;
-                    float wah = sah/Screen.currentResolution.width;
+                    float ww = Screen.width*Screen.currentResolution.height;
+                    float nh = ww/Screen.currentResolution.width;
                     Screen.SetResolution(1280,720,false);
-                    Screen.SetResolution(1280,(int)wah,true);
-                    winaspy = (wah-720)/2;
+                    Screen.SetResolution(1280,(int)nh,true);
+                    winaspy = (nh-720)/2;
                 } else {
-                    float say = Screen.height*Screen.currentResolution.width;
-                    float way = say/Screen.currentResolution.height;
+                    float hw = Screen.height*Screen.currentResolution.width;
+                    float nw = hw/Screen.currentResolution.height;
                     Screen.SetResolution(1280,720,false);
-                    Screen.SetResolution((int)way,720,true);
-                    winaspx = (way-1280)/2;
+                    Screen.SetResolution((int)nw,720,true);
+                    winaspx = (nw-1280)/2;
                 }
                 SetPos();
             } else {

@@ -73,13 +73,13 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
         oldFscreen = Screen.fullScreen;
         if (Screen.fullScreen) {
             if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9) {
-                float hadbaiyo = 1280 * Screen.currentResolution.height;
-                float yokobai = hadbaiyo / Screen.currentResolution.width;
-                winaspy = (yokobai - 720) / 2;
+                float ww = 1280 * Screen.currentResolution.height;
+                float nh = ww / Screen.currentResolution.width;
+                winaspy = (nh - 720) / 2;
             } else {
-                float yokobaiyo = 720 * Screen.currentResolution.width;
-                float hadbai = yokobaiyo / Screen.currentResolution.height;
-                winaspx = (hadbai - 1280) / 2;
+                float hw = 720 * Screen.currentResolution.width;
+                float nw = hw / Screen.currentResolution.height;
+                winaspx = (nw - 1280) / 2;
             }
         }
     }
@@ -545,15 +545,15 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
         } else if (cfwcnt == 3) {
             if (oldFscreen) {
                 if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9) {
-                    float hadbaiyo = Screen.width * Screen.currentResolution.height;
-                    float yokobai = hadbaiyo / Screen.currentResolution.width;
-                    Screen.SetResolution(1280, (int) yokobai, true);
-                    winaspy = (yokobai - 720) / 2;
+                    float ww = Screen.width * Screen.currentResolution.height;
+                    float nh = ww / Screen.currentResolution.width;
+                    Screen.SetResolution(1280, (int) nh, true);
+                    winaspy = (nh - 720) / 2;
                 } else {
-                    float yokobaiyo = Screen.height * Screen.currentResolution.width;
-                    float hadbai = yokobaiyo / Screen.currentResolution.height;
-                    Screen.SetResolution((int) hadbai, 720, true);
-                    winaspx = (hadbai - 1280) / 2;
+                    float hw = Screen.height * Screen.currentResolution.width;
+                    float nw = hw / Screen.currentResolution.height;
+                    Screen.SetResolution((int) nw, 720, true);
+                    winaspx = (nw - 1280) / 2;
                 }
                 SetPos();
             } else {
@@ -579,15 +579,15 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
             if (oldFscreen) {
                 Screen.SetResolution(1280, 720, false);
             } else if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9) {
-                float hadbaiyo = Screen.width * Screen.currentResolution.height;
-                float yokobai = hadbaiyo / Screen.currentResolution.width;
-                Screen.SetResolution(1280, (int) yokobai, true);
-                winaspy = (yokobai - 720) / 2;
+                float ww = Screen.width * Screen.currentResolution.height;
+                float nh = ww / Screen.currentResolution.width;
+                Screen.SetResolution(1280, (int) nh, true);
+                winaspy = (nh - 720) / 2;
             } else {
-                float yokobaiyo = Screen.height * Screen.currentResolution.width;
-                float hadbai = yokobaiyo / Screen.currentResolution.height;
-                Screen.SetResolution((int) hadbai, 720, true);
-                winaspx = (hadbai - 1280) / 2;
+                float hw = Screen.height * Screen.currentResolution.width;
+                float nw = hw / Screen.currentResolution.height;
+                Screen.SetResolution((int) nw, 720, true);
+                winaspx = (nw - 1280) / 2;
             }
         }
     }
@@ -597,17 +597,17 @@ public class CreateMessageWindowGUIScript : MonoBehaviour {
             oldFscreen = Screen.fullScreen;
             if (Screen.fullScreen) {
                 if (Screen.currentResolution.height * 16 > Screen.currentResolution.width * 9) {
-                    float hadbaiyo = Screen.width * Screen.currentResolution.height;
-                    float yokobai = hadbaiyo / Screen.currentResolution.width;
+                    float ww = Screen.width * Screen.currentResolution.height;
+                    float nh = ww / Screen.currentResolution.width;
                     Screen.SetResolution(1280, 720, false);
-                    Screen.SetResolution(1280, (int) yokobai, true);
-                    winaspy = (yokobai - 720) / 2;
+                    Screen.SetResolution(1280, (int) nh, true);
+                    winaspy = (nh - 720) / 2;
                 } else {
-                    float yokobaiyo = Screen.height * Screen.currentResolution.width;
-                    float hadbai = yokobaiyo / Screen.currentResolution.height;
+                    float hw = Screen.height * Screen.currentResolution.width;
+                    float nw = hw / Screen.currentResolution.height;
                     Screen.SetResolution(1280, 720, false);
-                    Screen.SetResolution((int) hadbai, 720, true);
-                    winaspx = (hadbai - 1280) / 2;
+                    Screen.SetResolution((int) nw, 720, true);
+                    winaspx = (nw - 1280) / 2;
                 }
                 SetPos();
             } else {
