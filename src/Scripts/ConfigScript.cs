@@ -51,13 +51,13 @@ public class ConfigScript : MonoBehaviour {
 		//WindowsChack
 		if(Screen.fullScreen){
 			if(Screen.currentResolution.height*16 > Screen.currentResolution.width*9){
-				float x = 1280*Screen.currentResolution.height;
-				float y = x/Screen.currentResolution.width;
-				winaspy = (y-720)/2;
+				float ww = 1280*Screen.currentResolution.height;
+				float nh = ww/Screen.currentResolution.width;
+				winaspy = (nh-720)/2;
 			}else{
-				float x = 720*Screen.currentResolution.width;
-				float y = x/Screen.currentResolution.height;
-				winaspx = (y-1280)/2;
+				float hw = 720*Screen.currentResolution.width;
+				float nw = hw/Screen.currentResolution.height;
+				winaspx = (nw-1280)/2;
 			}
 		}
 	}
@@ -267,15 +267,15 @@ public class ConfigScript : MonoBehaviour {
 				t2d[21] = LoadTexture2D("configimage","btn_disp_11");
 				ScreenWindow = false;
 				if(Screen.currentResolution.height*16 > Screen.currentResolution.width*9){
-					float x = Screen.width*Screen.currentResolution.height;
-					float y = x/Screen.currentResolution.width;
-					Screen.SetResolution(1280, (int)y, true);
-					winaspy = (y-720)/2;
+					float ww = Screen.width*Screen.currentResolution.height;
+					float nh = ww/Screen.currentResolution.width;
+					Screen.SetResolution(1280, (int)nh, true);
+					winaspy = (nh-720)/2;
 				}else{
-					float x = Screen.height*Screen.currentResolution.width;
-					float y = x/Screen.currentResolution.height;
-					Screen.SetResolution((int)y, 720, true);
-					winaspx = (y-1280)/2;
+					float hw = Screen.height*Screen.currentResolution.width;
+					float nw = hw/Screen.currentResolution.height;
+					Screen.SetResolution((int)nw, 720, true);
+					winaspx = (nw-1280)/2;
 				}
 				SetPos();
 			}else{
@@ -306,15 +306,15 @@ public class ConfigScript : MonoBehaviour {
 				Screen.SetResolution(1280, 720, false);
 			}else{
 				if(Screen.currentResolution.height*16 > Screen.currentResolution.width*9){
-					float x = Screen.width*Screen.currentResolution.height;
-					float y = x/Screen.currentResolution.width;
-					Screen.SetResolution(1280, (int)y, true);
-					winaspy = (y-720)/2;
+					float ww = Screen.width*Screen.currentResolution.height;
+					float nh = ww/Screen.currentResolution.width;
+					Screen.SetResolution(1280, (int)nh, true);
+					winaspy = (nh-720)/2;
 				}else{
-					float x = Screen.height*Screen.currentResolution.width;
-					float y = x/Screen.currentResolution.height;
-					Screen.SetResolution((int)y, 720, true);
-					winaspx = (y-1280)/2;
+					float hw = Screen.height*Screen.currentResolution.width;
+					float nw = hw/Screen.currentResolution.height;
+					Screen.SetResolution((int)nw, 720, true);
+					winaspx = (nw-1280)/2;
 				}
 			}
 		}
@@ -334,15 +334,15 @@ public class ConfigScript : MonoBehaviour {
 		}else if(cfwcnt == 3){
 			if(oldFscreen) {
 				if(Screen.currentResolution.height*16 > Screen.currentResolution.width*9){
-					float x = Screen.width*Screen.currentResolution.height;
-					float y = x/Screen.currentResolution.width;
-					Screen.SetResolution(1280, (int)y, true);
-					winaspy = (y-720)/2;
+					float ww = Screen.width*Screen.currentResolution.height;
+					float nh = ww/Screen.currentResolution.width;
+					Screen.SetResolution(1280, (int)nh, true);
+					winaspy = (nh-720)/2;
 				}else{
-					float x = Screen.height*Screen.currentResolution.width;
-					float y = x/Screen.currentResolution.height;
-					Screen.SetResolution((int)y, 720, true);
-					winaspx = (y-1280)/2;
+					float hw = Screen.height*Screen.currentResolution.width;
+					float nw = hw/Screen.currentResolution.height;
+					Screen.SetResolution((int)nw, 720, true);
+					winaspx = (nw-1280)/2;
 				}
 				SetPos();
 			}else{
@@ -367,17 +367,17 @@ public class ConfigScript : MonoBehaviour {
 				t2d[21] = LoadTexture2D("configimage","btn_disp_11");
 				ScreenWindow = false;
 				if(Screen.currentResolution.height*16 > Screen.currentResolution.width*9){
-					float x = Screen.width*Screen.currentResolution.height;
-					float y = x/Screen.currentResolution.width;
+					float ww = Screen.width*Screen.currentResolution.height;
+					float nh = ww/Screen.currentResolution.width;
 					Screen.SetResolution(1280, 720, false);
-					Screen.SetResolution(1280, (int)y, true);
-					winaspy = (y-720)/2;
+					Screen.SetResolution(1280, (int)nh, true);
+					winaspy = (nh-720)/2;
 				}else{
-					float x = Screen.height*Screen.currentResolution.width;
-					float y = x/Screen.currentResolution.height;
+					float hw = Screen.height*Screen.currentResolution.width;
+					float nw = hw/Screen.currentResolution.height;
 					Screen.SetResolution(1280, 720, false);
-					Screen.SetResolution((int)y, 720, true);
-					winaspx = (y-1280)/2;
+					Screen.SetResolution((int)nw, 720, true);
+					winaspx = (nw-1280)/2;
 				}
 				SetPos();
 			}else{

@@ -299,9 +299,9 @@ public class SoundModeScript: MonoBehaviour{
 			lebelname = "GameTitle";
 		}
 	}
-	private void ResetSound(int num){
+	private void ResetSound(int track){
 		Resources.UnloadUnusedAssets();
-		playspund = num;
+		playspund = track;
 		t2d[6] = LoadTexture2D("recallimage","Sound_01");
 		t2d[7] = LoadTexture2D("recallimage","Sound_02");
 		t2d[8] = LoadTexture2D("recallimage","Sound_03");

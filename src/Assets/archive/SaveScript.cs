@@ -685,17 +685,17 @@ public class SaveScript : MonoBehaviour
         thouchbox = 0;
         QSaveQLoadScript.instanse.SavePageSave(will_Savenum);
 
-        byte[] stream = t2d[19].EncodeToPNG();
-        string FileNameRead;
+        byte[] bytes = t2d[19].EncodeToPNG();
+        string FileName;
         if (will_Savenum < 10)
         {
-            FileNameRead = "savedata0" + will_Savenum + "t.png";
+            FileName = "savedata0" + will_Savenum + "t.png";
         }
         else
         {
-            FileNameRead = "savedata" + will_Savenum + "t.png";
+            FileName = "savedata" + will_Savenum + "t.png";
         }
-        System.IO.File.WriteAllBytes(Application.dataPath + "/../GameMaterial/SaveData/" + FileNameRead, stream);
+        System.IO.File.WriteAllBytes(Application.dataPath + "/../GameMaterial/SaveData/" + FileName, bytes);
         ReadSaveData();
         resetswitch = true;
     }
