@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// GameMain's system functions (issue 4): auto, skip, hiding the window, the backlog, quick save and load, Esc,
+// GameMain's system functions: auto, skip, hiding the window, the backlog, quick save and load, Esc,
 // and leaving for Config, Save and Load and coming back. Each plays from the title's Start.
 public class SystemFunctionTests
 {
